@@ -39,7 +39,7 @@ public class BigBallTrigger : Trigger
         base.Awake();
 
         AudioSrc = AudioWrap.AddSource(gameObject, AudioBank.Get.GrpObstacle,
-            pitch: 2f, maxDistance: 5f);
+            minDist: 2f, maxDist: 5f);
     }
 
     void Start()

@@ -14,7 +14,7 @@ public class PromoEventArgs : EventArgs
 	/// Constructs the event with the specified parameters.
 	/// </summary>
 	/// <param name="items">The promo items.</param>
-	public PromoEventArgs(PromoItem[] items)
+	public PromoEventArgs(params PromoItem[] items)
 	{
 		// The array reference is kept, not copied. The public field can also be reassigned after
 		// construction.

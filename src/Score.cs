@@ -32,7 +32,7 @@ public class Score : MonoBehaviour
 	/// </summary>
 	private int ScoreRounded { get { return (int)ScoreReal; } }
 
-	public static bool ModeValid { get { return Settings.Mode == GameMode.Normal || Settings.Mode == GameMode.Scream || Settings.Mode == GameMode.Versus; } }
+	public static bool ModeValid { get { return Settings.Mode == GameMode.Endless || Settings.Mode == GameMode.Scream || Settings.Mode == GameMode.Versus; } }
 
 	private void Awake()
 	{
@@ -85,7 +85,7 @@ public class Score : MonoBehaviour
 			{
 				SaveHighScore(ScoreRounded);
 
-				if(Settings.Mode == GameMode.Normal)
+				if(Settings.Mode == GameMode.Endless)
 				{
 					SocialManager.ReportLeaderboard("YOUR_NORMAL_LEADERBOARD_ID", ScoreRounded);
 				}

@@ -93,7 +93,7 @@ public class Scream : MonoBehaviour
 	{
 		// The microphone is released while the app is paused and reopened on resume, but only
 		// during Scream gameplay.
-		if (Settings.Mode == GameMode.Scream && Settings.IsGameplay)
+		if (Settings.Mode == GameMode.Scream && MainCanvas.IsGameplay)
 		{
 			if (pause == true)
 			{

@@ -1,0 +1,189 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using StandIn;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Example
+{
+    /// <summary>
+    /// The player's commands, one per line: what a tap, a key, a finger or the device would do.
+    /// </summary>
+    public class Commands
+    {
+        readonly TextWriter Out;
+
+        public Commands(TextWriter output)
+        {
+            Out = output;
+            Engine.Out = output;
+        }
+
+        /// <summary>Runs one command; false once the game should end.</summary>
+        public bool Run(string line)
+        {
+            line = line.Trim();
+            if (line.Length == 0 || line.StartsWith("#")) return true;
+            Out.WriteLine("> " + line);
+            string[] parts = line.Split((char[])null, 3, StringSplitOptions.RemoveEmptyEntries);
+            string arg = parts.Length > 1 ? parts[1] : null;
+            string rest = parts.Length > 2 ? parts[2] : null;
+            try
+            {
+                switch (parts[0])
+                {
+                    case "wait": Engine.Run(float.Parse(arg, CultureInfo.InvariantCulture)); break;
+                    case "call": Call(arg, rest); break;
+                    case "set": SetValue(arg, rest); break;
+                    case "touch": Touch(arg, rest); break;
+                    case "key": Engine.Key((KeyCode)Enum.Parse(typeof(KeyCode), arg, true)); Engine.Step(); break;
+                    case "mic": Engine.SetMicLevel(float.Parse(arg, CultureInfo.InvariantCulture)); break;
+                    case "pause": Engine.ApplicationPause(arg == "on"); break;
+                    case "scene": Engine.LoadScene(arg); break;
+                    case "screen": Screen(); break;
+                    case "quit": return false;
+                    default: Out.WriteLine("unknown command: " + parts[0] + " (" + Help + ")"); break;
+                }
+            }
+            catch (Exception e) when (e is FormatException || e is ArgumentException || e is NullReferenceException && arg == null)
+            {
+                Out.WriteLine("bad command: " + line + " (" + e.Message + ")");
+            }
+            return !Engine.QuitRequested;
+        }
+
+        public const string Help = "wait S | call Component.Method [arg] | set Component.Field value | touch down|up | key KeyCode | mic LEVEL | pause on|off | scene Name | screen | quit";
+
+        static (string type, string member) Split(string target)
+        {
+            int dot = target.LastIndexOf('.');
+            if (dot <= 0) throw new ArgumentException("expected Component.Member");
+            return (target.Substring(0, dot), target.Substring(dot + 1));
+        }
+
+        static IEnumerable<MonoBehaviour> Active(string type)
+        {
+            return Engine.Behaviours.Where(b => b.GetType().Name == type && b.isActiveAndEnabled);
+        }
+
+        /// <summary>What a button wired to that method does: the tap on it, or the call itself.</summary>
+        void Call(string target, string arg)
+        {
+            var (type, method) = Split(target);
+            Button button = Engine.Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Button>())
+                .FirstOrDefault(b => Enumerable.Range(0, b.onClick.GetPersistentEventCount()).Any(i =>
+                    b.onClick.GetPersistentTarget(i) != null && b.onClick.GetPersistentTarget(i).GetType().Name == type &&
+                    b.onClick.GetPersistentMethodName(i) == method &&
+                    (arg == null || Convert.ToString(Engine.GetPersistentArgument(b.onClick, i), CultureInfo.InvariantCulture) == arg)));
+            if (button != null)
+            {
+                if (!Engine.Click(button)) Out.WriteLine("button " + button.name + " cannot be used now");
+                return;
+            }
+            MonoBehaviour mb = Active(type).FirstOrDefault();
+            if (mb == null)
+            {
+                Out.WriteLine("no active " + type);
+                return;
+            }
+            MethodInfo m = mb.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));
+            if (m == null)
+            {
+                Out.WriteLine("no method " + method + " on " + type);
+                return;
+            }
+            object[] args = arg == null ? new object[0] : new[] { Parse(arg, m.GetParameters()[0].ParameterType) };
+            try { m.Invoke(mb, args); }
+            catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+        }
+
+        /// <summary>A toggle, slider or input field held in that field takes the value.</summary>
+        void SetValue(string target, string value)
+        {
+            var (type, field) = Split(target);
+            MonoBehaviour mb = Active(type).FirstOrDefault();
+            if (mb == null)
+            {
+                Out.WriteLine("no active " + type);
+                return;
+            }
+            object widget = Engine.GetField(mb, field);
+            value = value ?? string.Empty;
+            switch (widget)
+            {
+                case Toggle t: t.isOn = bool.Parse(value); break;
+                case Slider s: s.value = float.Parse(value, CultureInfo.InvariantCulture); break;
+                case InputField f: f.text = value; break;
+                case Scrollbar sb: sb.value = float.Parse(value, CultureInfo.InvariantCulture); break;
+                default: Out.WriteLine(type + "." + field + " is not a toggle, slider or input field"); return;
+            }
+        }
+
+        void Touch(string what, string rest)
+        {
+            if (what == "up")
+            {
+                Engine.TouchUp();
+                return;
+            }
+            if (what != "down") throw new ArgumentException("touch down|up");
+            float[] n = (rest ?? string.Empty).Split(' ', StringSplitOptions.RemoveEmptyEntries)
+                .Select(s => float.Parse(s, CultureInfo.InvariantCulture)).ToArray();
+            Vector2? at = n.Length >= 2 ? new Vector2(n[0], n[1]) : (Vector2?)null;
+            Engine.TouchDown(at, n.Length >= 3 ? n[2] : 0f);
+        }
+
+        static object Parse(string s, Type type)
+        {
+            if (type == typeof(string)) return s;
+            if (type.IsEnum) return Enum.Parse(type, s, true);
+            return Convert.ChangeType(s, type, CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>What a player would see: the scene, the active camera, the open menus and every UI element.</summary>
+        void Screen()
+        {
+            Out.WriteLine("== screen: scene " + Engine.SceneName + " ==");
+            Camera cam = Engine.Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Camera>()).FirstOrDefault(c => c.enabled);
+            Out.WriteLine("camera: " + (cam == null ? "none" : cam.name));
+            var menus = Engine.Behaviours.Where(b => b.isActiveAndEnabled && b.GetType().Name.EndsWith("Menu")).Select(b => b.GetType().Name).Distinct();
+            Out.WriteLine("menus: " + string.Join(", ", menus));
+            foreach (GameObject root in Engine.Objects.Where(g => g.transform.parent == null && g.activeInHierarchy && g.transform is RectTransform))
+                Print(root, 0);
+        }
+
+        void Print(GameObject go, int depth)
+        {
+            CanvasGroup group = go.GetComponent<CanvasGroup>();
+            if (!go.activeInHierarchy || group != null && group.alpha <= 0.01f && depth > 0) return;
+            string shown = Describe(go);
+            if (shown != null) Out.WriteLine(new string(' ', 2 * depth) + go.name + shown);
+            for (int i = 0; i < go.transform.childCount; i++) Print(go.transform.GetChild(i).gameObject, shown != null ? depth + 1 : depth);
+        }
+
+        static string Describe(GameObject go)
+        {
+            var parts = new List<string>();
+            Text text = go.GetComponent<Text>();
+            if (text != null && text.enabled && text.text.Length > 0) parts.Add("\"" + text.text.Replace("\n", "\\n") + "\"");
+            Button button = go.GetComponent<Button>();
+            if (button != null) parts.Add(button.IsInteractable() ? "[button]" : "[button, disabled]");
+            Toggle toggle = go.GetComponent<Toggle>();
+            if (toggle != null) parts.Add(toggle.isOn ? "[x]" : "[ ]");
+            Slider slider = go.GetComponent<Slider>();
+            if (slider != null) parts.Add("[slider " + slider.value.ToString("0.###") + "/" + slider.maxValue.ToString("0.###") + "]");
+            InputField input = go.GetComponent<InputField>();
+            if (input != null) parts.Add("[input \"" + input.text + "\"]");
+            Image image = go.GetComponent<Image>();
+            if (image != null && image.enabled && image.sprite != null) parts.Add("<" + image.sprite.name + ">");
+            RawImage raw = go.GetComponent<RawImage>();
+            if (raw != null && raw.texture != null) parts.Add("<" + raw.texture.name + " " + raw.texture.width + "x" + raw.texture.height + ">");
+            return parts.Count == 0 ? null : ": " + string.Join(" ", parts);
+        }
+    }
+}

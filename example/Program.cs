@@ -1,0 +1,81 @@
+using System;
+using System.Globalization;
+using System.IO;
+using StandIn;
+using UnityEngine;
+
+namespace Example
+{
+    /// <summary>
+    /// The start of the game: sets up the device, registers the scenes, loads Logos and runs the
+    /// player loop, reading the player's commands one per line from standard input.
+    /// </summary>
+    public static class Program
+    {
+        public const string Usage = "usage: Example [--platform NAME] [--data DIR]";
+
+        public static int Main(string[] args)
+        {
+            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
+            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+            var options = new Options();
+            for (int i = 0; i < args.Length; i++)
+            {
+                string value = i + 1 < args.Length ? args[i + 1] : null;
+                switch (args[i])
+                {
+                    case "--platform":
+                        if (!Enum.TryParse(value, out options.Platform)) return Fail("unknown platform " + value);
+                        i++;
+                        break;
+                    case "--data":
+                        options.DataDir = value;
+                        i++;
+                        break;
+                    default:
+                        return Fail("unknown option " + args[i]);
+                }
+            }
+            Host.Start(options);
+            var commands = new Commands(Console.Out);
+            string line;
+            while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
+            {
+                if (!commands.Run(line)) break;
+            }
+            return 0;
+        }
+
+        static int Fail(string message)
+        {
+            Console.Error.WriteLine(message);
+            Console.Error.WriteLine(Usage);
+            return 2;
+        }
+    }
+
+    public class Options
+    {
+        public RuntimePlatform Platform = RuntimePlatform.LinuxPlayer;
+        public string DataDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "runner-game");
+    }
+
+    /// <summary>The host's set-up, shared by the example and the tests.</summary>
+    public static class Host
+    {
+        public static void Setup(Options options)
+        {
+            Engine.Reset();
+            Engine.Platform = options.Platform;
+            Engine.DataPath = options.DataDir;
+            Directory.CreateDirectory(options.DataDir);
+            Scenes.Register();
+        }
+
+        public static void Start(Options options)
+        {
+            Setup(options);
+            Engine.LoadScene(Scenes.Logos);
+        }
+    }
+}

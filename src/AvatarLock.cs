@@ -1,0 +1,9 @@
+/// <summary>
+/// How an avatar is unlocked.
+/// </summary>
+public enum AvatarLock
+{
+	Free,
+	Purchase,
+	Gift
+}

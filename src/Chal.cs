@@ -1,0 +1,9 @@
+/// <summary>
+/// Challenge trigger and card types.
+/// </summary>
+public enum Chal
+{
+	Start,
+	Complete,
+	End
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Chunk : MonoBehaviour
+{
+	public Transform Endpoint;
+}

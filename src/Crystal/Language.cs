@@ -1,0 +1,11 @@
+namespace Crystal
+{
+/// <summary>
+/// Languages the strings file holds.
+/// </summary>
+public enum Language
+{
+	enUS,
+	arSA
+}
+}

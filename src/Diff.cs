@@ -1,0 +1,9 @@
+/// <summary>
+/// Difficulty levels, easiest first.
+/// </summary>
+public enum Diff
+{
+	Easy,
+	Medium,
+	Hard
+}

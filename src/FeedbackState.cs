@@ -1,0 +1,9 @@
+/// <summary>
+/// Stages of the bug report menu.
+/// </summary>
+public enum FeedbackState
+{
+	Open,
+	Submit,
+	Close
+}

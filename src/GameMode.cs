@@ -1,0 +1,10 @@
+/// <summary>
+/// The game modes.
+/// </summary>
+public enum GameMode
+{
+	Endless,
+	Challenge,
+	Scream,
+	Versus
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Idle animations of the player.
+/// </summary>
+public enum IdleType
+{
+	Normal,
+	Uneasy
+}

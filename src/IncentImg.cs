@@ -1,0 +1,8 @@
+/// <summary>
+/// Icons of the incentives.
+/// </summary>
+public enum IncentImg
+{
+	Coin,
+	Prize
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Outcome of an offer wall.
+/// </summary>
+public enum OfferwallResult
+{
+	Succeeded,
+	Failed
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Device permissions the game asks for.
+/// </summary>
+public enum Permission
+{
+	RECORD_AUDIO
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Promoted items, as the main menu names them.
+/// </summary>
+public enum PromoItem
+{
+	Facebook,
+	Twitter,
+	Oopstacles,
+	BattleBowls
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Props, by their resource names under Props/.
+/// </summary>
+public enum PropRsc
+{
+	Default,
+	Tree,
+	Rock
+}

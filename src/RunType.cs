@@ -1,0 +1,8 @@
+/// <summary>
+/// Run animations of the player.
+/// </summary>
+public enum RunType
+{
+	Normal,
+	Sidestep
+}

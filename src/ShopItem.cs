@@ -1,0 +1,8 @@
+/// <summary>
+/// Items of the shop.
+/// </summary>
+public enum ShopItem
+{
+	Coins,
+	Shields
+}

@@ -1,0 +1,65 @@
+using System;
+using System.IO;
+using Example;
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    /// <summary>Starts the game as the example does, in a fresh data folder, and drives it with the player's commands.</summary>
+    public sealed class Play : IDisposable
+    {
+        public readonly StringWriter Log = new StringWriter();
+        public readonly string DataDir = Path.Combine(Path.GetTempPath(), "runner-tests", Guid.NewGuid().ToString("N"));
+        readonly Commands commands;
+
+        public Play(RuntimePlatform platform = RuntimePlatform.LinuxPlayer, string dataDir = null)
+        {
+            if (dataDir != null) DataDir = dataDir;
+            Host.Setup(new Options { Platform = platform, DataDir = DataDir });
+            commands = new Commands(Log);
+        }
+
+        public Play Do(params string[] lines)
+        {
+            foreach (string line in lines) commands.Run(line);
+            return this;
+        }
+
+        /// <summary>Runs frames until the condition holds; false if it never does within the time.</summary>
+        public bool Until(Func<bool> condition, float seconds = 10f)
+        {
+            for (float t = 0f; t < seconds; t += Engine.FrameStep)
+            {
+                if (condition()) return true;
+                Engine.Step();
+            }
+            return condition();
+        }
+
+        /// <summary>From the start command to the main menu.</summary>
+        public Play ToMain()
+        {
+            Engine.LoadScene(Scenes.Logos);
+            Assert.True(Until(() => Engine.SceneName == Scenes.Main, 20f), Log.ToString());
+            Engine.Run(1f);
+            return this;
+        }
+
+        public string Screen()
+        {
+            int start = Log.GetStringBuilder().Length;
+            commands.Run("screen");
+            return Log.ToString().Substring(start);
+        }
+
+        public void Dispose()
+        {
+            Engine.Reset();
+            try { Directory.Delete(DataDir, true); } catch (IOException) { }
+        }
+    }
+}
