@@ -95,9 +95,29 @@ namespace Example
             return b;
         }
 
-        public static Toggle Toggle(Transform parent, string name, bool on = false)
+        /// <summary>A toggle whose tap flips it and calls the method.</summary>
+        public static Toggle Toggle(Transform parent, string name, Object target = null, string method = null)
         {
-            return Ui(name, parent).Add<Toggle>("isOn", on);
+            Button b = Button(parent, name, target, method);
+            return b.gameObject.Add<Toggle>();
+        }
+
+        /// <summary>A UnityEvent wired to a method, as in the inspector.</summary>
+        public static UnityEngine.Events.UnityEvent Event(Object target, string method, object arg = null)
+        {
+            var e = new UnityEngine.Events.UnityEvent();
+            e.AddPersistentListener(target, method, arg);
+            return e;
+        }
+
+        /// <summary>A menu that its tweens close: back and the close button run the outs, whose end hides it.</summary>
+        public static TweenCollection Closing(GameObject menu, string closeLabel = "close")
+        {
+            TweenCollection twn = Tweens(menu);
+            twn.OutEvent.AddPersistentListener(menu, "SetActive", false);
+            Engine.SetField(menu.GetComponent<BackMenu>(), "EvtBack", Event(twn, "RunTweenOuts"));
+            Button(menu.transform, "BtnClose", twn, "RunTweenOuts", label: closeLabel);
+            return twn;
         }
 
         public static Slider Slider(Transform parent, string name, float max = 1f)

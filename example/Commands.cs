@@ -85,16 +85,18 @@ namespace Example
                 return;
             }
             MonoBehaviour mb = Active(type).FirstOrDefault();
-            if (mb == null)
+            MethodInfo m = mb?.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                .FirstOrDefault(x => x.Name == method && x.GetParameters().Length <= (arg == null ? 0 : 1));
+            if (m != null && arg != null && m.GetParameters().Length == 0)
             {
-                Out.WriteLine("no active " + type);
-                return;
+                // A value names the component holding it, e.g. the language button of arSA.
+                mb = Active(type).FirstOrDefault(b => b.name == arg || b.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
+                    .Any(f => Convert.ToString(f.GetValue(b), CultureInfo.InvariantCulture) == arg));
+                arg = null;
             }
-            MethodInfo m = mb.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));
-            if (m == null)
+            if (mb == null || m == null)
             {
-                Out.WriteLine("no method " + method + " on " + type);
+                Out.WriteLine(mb == null ? "no active " + type : "no method " + method + " on " + type);
                 return;
             }
             object[] args = arg == null ? new object[0] : new[] { Parse(arg, m.GetParameters()[0].ParameterType) };
@@ -153,6 +155,14 @@ namespace Example
             Out.WriteLine("camera: " + (cam == null ? "none" : cam.name));
             var menus = Engine.Behaviours.Where(b => b.isActiveAndEnabled && b.GetType().Name.EndsWith("Menu")).Select(b => b.GetType().Name).Distinct();
             Out.WriteLine("menus: " + string.Join(", ", menus));
+            GameObject player = GameObject.FindWithTag("Player");
+            if (player != null && cam != null && cam.name != "MainMenuCamera")
+            {
+                Animator anim = player.GetComponent<Animator>();
+                var state = anim == null ? Enumerable.Empty<string>() : anim.State;
+                var chunks = Engine.Objects.Where(g => g.GetComponent<Chunk>() != null && g.activeInHierarchy).Select(g => g.name.Replace("(Clone)", ""));
+                Out.WriteLine("player: " + player.transform.position.ToString("F1") + " " + string.Join(" ", state) + "; level: " + string.Join(", ", chunks));
+            }
             foreach (GameObject root in Engine.Objects.Where(g => g.transform.parent == null && g.activeInHierarchy && g.transform is RectTransform))
                 Print(root, 0);
         }
@@ -160,7 +170,7 @@ namespace Example
         void Print(GameObject go, int depth)
         {
             CanvasGroup group = go.GetComponent<CanvasGroup>();
-            if (!go.activeInHierarchy || group != null && group.alpha <= 0.01f && depth > 0) return;
+            if (!go.activeInHierarchy || group != null && group.alpha <= 0.01f) return;
             string shown = Describe(go);
             if (shown != null) Out.WriteLine(new string(' ', 2 * depth) + go.name + shown);
             for (int i = 0; i < go.transform.childCount; i++) Print(go.transform.GetChild(i).gameObject, shown != null ? depth + 1 : depth);

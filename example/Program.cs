@@ -12,7 +12,7 @@ namespace Example
     /// </summary>
     public static class Program
     {
-        public const string Usage = "usage: Example [--platform NAME] [--data DIR]";
+        public const string Usage = "usage: Example [--platform NAME] [--data DIR] [--log Game,Crystal,...]";
 
         public static int Main(string[] args)
         {
@@ -30,6 +30,11 @@ namespace Example
                         break;
                     case "--data":
                         options.DataDir = value;
+                        i++;
+                        break;
+                    case "--log":
+                        foreach (string cat in (value ?? string.Empty).Split(','))
+                            typeof(Crystal.LogWrap).GetField("Dbg" + cat)?.SetValue(null, true);
                         i++;
                         break;
                     default:

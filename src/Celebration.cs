@@ -43,7 +43,7 @@ public class Celebration : MonoBehaviour {
         }
 
         // Pickups
-        // If high diff, % chance for magnet.
+        // If high diff, % chance for a mega coin.
         var rsc = (PickupRsc)(Difficulty.Curr >= Diff.Hard && Random.Range(0f, 1f) < 0.05f ? 150 : 100);
 
         // The collider has zero height, with width 2.5 on x only.

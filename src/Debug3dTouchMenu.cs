@@ -53,6 +53,7 @@ public class Debug3dTouchMenu : BackMenu
 
 	public void ClkSlider()
 	{
+		PlayerControl.RunPressure = SldThreshold.value;
 		SetThresholdText();
 	}
 

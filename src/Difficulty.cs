@@ -1,9 +1,53 @@
 using UnityEngine;
 
+/// <summary>
+/// Difficulty rises with the distance the player has run; draws lean towards the low or high end
+/// of their range, more strongly the harder it gets.
+/// </summary>
 public static class Difficulty
 {
-	public static Diff Curr { get { throw new System.NotImplementedException("issue 4"); } }
-	public static int RandHigh(int min, int max) { throw new System.NotImplementedException("issue 4"); }
-	public static float RandLow(float min, float max) { throw new System.NotImplementedException("issue 4"); }
-	public static int RandLow(int min, int max) { throw new System.NotImplementedException("issue 4"); }
+	/// <summary>
+	/// Distances at which Medium and Hard begin.
+	/// </summary>
+	private static readonly float[] Steps = { 150f, 400f };
+
+	public static Diff Curr
+	{
+		get
+		{
+			GameObject plr = GameObject.FindWithTag("Player");
+			float x = plr == null ? 0f : plr.transform.position.x;
+			return x >= Steps[1] ? Diff.Hard : x >= Steps[0] ? Diff.Medium : Diff.Easy;
+		}
+	}
+
+	/// <summary>
+	/// A fraction in [0, 1) leaning towards 0.
+	/// </summary>
+	private static float Lean()
+	{
+		float u = Random.Range(0f, 0.9999f);
+		float t = u;
+		for (int i = 0; i < (int)Curr; i++)
+			t *= u;
+		return t;
+	}
+
+	public static float RandLow(float min, float max)
+	{
+		return min + (max - min) * Lean();
+	}
+
+	/// <summary>
+	/// Max is exclusive, as with Random.Range.
+	/// </summary>
+	public static int RandLow(int min, int max)
+	{
+		return max <= min ? min : min + (int)((max - min) * Lean());
+	}
+
+	public static int RandHigh(int min, int max)
+	{
+		return max <= min ? min : max - 1 - (int)((max - min) * Lean());
+	}
 }

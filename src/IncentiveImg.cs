@@ -1,6 +1,15 @@
 using UnityEngine;
+using UnityEngine.UI;
 
+/// <summary>
+/// The icon of an incentive, one sprite per IncentImg.
+/// </summary>
 public class IncentiveImg : MonoBehaviour
 {
-	public void Set(IncentImg img) { throw new System.NotImplementedException("issue 4"); }
+	[SerializeField] private Sprite[] Sprites;
+
+	public void Set(IncentImg img)
+	{
+		GetComponent<Image>().sprite = Sprites[(int)img];
+	}
 }

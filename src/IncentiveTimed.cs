@@ -1,16 +1,82 @@
+using System;
+using System.Globalization;
+using Crystal;
 using UnityEngine;
 
+/// <summary>
+/// An incentive of the game over panel with a cooldown from its last activation (persisted as
+/// server-based time) and a highlight; a click activates it once it is complete.
+/// </summary>
 public class IncentiveTimed : MonoBehaviour
 {
-	protected Crystal.LocText LocIncentive;
-	protected virtual void Awake() { throw new System.NotImplementedException("issue 4"); }
-	protected virtual void Activate() { throw new System.NotImplementedException("issue 4"); }
-	protected virtual string GetTextKey() { throw new System.NotImplementedException("issue 4"); }
-	protected virtual bool IsComplete() { throw new System.NotImplementedException("issue 4"); }
-	protected static int CooldownRemaining(System.DateTime lastActivation, int cooldownSec) { throw new System.NotImplementedException("issue 4"); }
-	protected static bool IsCooldownComplete(string key, int cooldownSec) { throw new System.NotImplementedException("issue 4"); }
-	protected static void SetLastActivation(string key, System.DateTime time) { throw new System.NotImplementedException("issue 4"); }
-	protected void FireReward() { throw new System.NotImplementedException("issue 4"); }
-	protected void RunHighlight() { throw new System.NotImplementedException("issue 4"); }
-	protected void StopHighlight() { throw new System.NotImplementedException("issue 4"); }
+	[SerializeField] protected LocText LocIncentive;
+	[SerializeField] private TweenCollection TwnHighlight;
+
+	/// <summary>
+	/// Now, counted from the startup time.
+	/// </summary>
+	private static DateTime Now { get { return Settings.StartupTime.AddSeconds(Time.realtimeSinceStartup); } }
+
+	protected virtual void Awake()
+	{
+		LocIncentive.SetKey(GetTextKey());
+	}
+
+	public void Click()
+	{
+		if (IsComplete())
+			Activate();
+	}
+
+	protected virtual void Activate()
+	{
+	}
+
+	protected virtual string GetTextKey()
+	{
+		return null;
+	}
+
+	protected virtual bool IsComplete()
+	{
+		return false;
+	}
+
+	protected static int CooldownRemaining(DateTime lastActivation, int cooldownSec)
+	{
+		return Math.Max(0, (int)(lastActivation.AddSeconds(cooldownSec) - Now).TotalSeconds);
+	}
+
+	/// <summary>
+	/// Complete when the key was never set.
+	/// </summary>
+	protected static bool IsCooldownComplete(string key, int cooldownSec)
+	{
+		return !PlayerPrefs.HasKey(key) || CooldownRemaining(GetLastActivation(key), cooldownSec) == 0;
+	}
+
+	private static DateTime GetLastActivation(string key)
+	{
+		return DateTime.Parse(Crypto.DecryptString(PlayerPrefs.GetString(key)), CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind);
+	}
+
+	protected static void SetLastActivation(string key, DateTime time)
+	{
+		PlayerPrefs.SetString(key, Crypto.EncryptString(time.ToString("o", CultureInfo.InvariantCulture)));
+	}
+
+	protected void FireReward()
+	{
+		EventManager.FireReward(new RewardEventArgs(GetType().Name.ToLower()));
+	}
+
+	protected void RunHighlight()
+	{
+		TwnHighlight.RunTweenLoops();
+	}
+
+	protected void StopHighlight()
+	{
+		TwnHighlight.StopTweenLoops();
+	}
 }

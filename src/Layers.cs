@@ -1,6 +1,10 @@
-using UnityEngine;
-
+/// <summary>
+/// Physics layer masks.
+/// </summary>
 public static class Layers
 {
-	public static int GetLayerMask(LayerIds id) { throw new System.NotImplementedException("issue 6"); }
+	public static int GetLayerMask(LayerIds id)
+	{
+		return 1 << (int)id;
+	}
 }

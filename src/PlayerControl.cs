@@ -1,6 +1,62 @@
+using Crystal;
 using UnityEngine;
 
-public static class PlayerControl
+/// <summary>
+/// Reads the input each frame and tells the player's movement to run or stop: one held touch runs
+/// (with pressure touch, a press that reaches RunPressure); in Scream mode the voice does.
+/// </summary>
+public class PlayerControl : MonoBehaviour
 {
-	public static float RunPressure { get { throw new System.NotImplementedException("issue 6"); } set { throw new System.NotImplementedException("issue 6"); } }
+	/// <summary>
+	/// The press a pressure touch must reach to run.
+	/// </summary>
+	public static float RunPressure { get; set; } = 1f;
+
+	[SerializeField] private float SlowSpeed = 0.5f;
+
+	private PlayerMovement Move;
+	private bool Allowed;
+
+	private void Awake()
+	{
+		Move = GetComponent<PlayerMovement>();
+	}
+
+	private void OnEnable()
+	{
+		EventManager.OnGame += Allow;
+		EventManager.OnRevive += Allow;
+		EventManager.OnKnockout += Forbid;
+		EventManager.OnRestart += Forbid;
+	}
+
+	private void OnDisable()
+	{
+		EventManager.OnGame -= Allow;
+		EventManager.OnRevive -= Allow;
+		EventManager.OnKnockout -= Forbid;
+		EventManager.OnRestart -= Forbid;
+	}
+
+	private void Allow() { Allowed = true; }
+	private void Forbid() { Allowed = false; }
+
+	private void Update()
+	{
+		Move.Run(Allowed ? GetSpeed() : 0f);
+	}
+
+	/// <summary>
+	/// 1 runs, 0 stops, between them runs slowly.
+	/// </summary>
+	private float GetSpeed()
+	{
+		if (DebugInput.IsMove || TutorialMove.Autorun)
+			return 1f;
+		if (Settings.Mode == GameMode.Scream)
+			return Scream.IsNormal() ? 1f : Scream.IsSlow() ? SlowSpeed : 0f;
+		if (XInput.HeldCount() != 1 || XInput.IsGuiSelected())
+			return 0f;
+		return !XInput.IsPressure() || XInput.GetPressuresMax() >= RunPressure ? 1f : 0f;
+	}
 }

@@ -5,5 +5,6 @@ public enum PropRsc
 {
 	Default,
 	Tree,
-	Rock
+	Ball,
+	Trampoline
 }

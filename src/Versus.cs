@@ -3,7 +3,7 @@ using UnityEngine;
 public class Versus : Photon.MonoBehaviour
 {
 	public const string KoReasonTimer = "VsTimer";
-	public static bool Active { get { throw new System.NotImplementedException("issue 10"); } }
+	public static bool Active { get; private set; }
 	public static int[] Antes { get { throw new System.NotImplementedException("issue 10"); } }
 	public static int CurrAnte { get { throw new System.NotImplementedException("issue 10"); } }
 	public static int CurrPot { get { throw new System.NotImplementedException("issue 10"); } }

@@ -62,15 +62,7 @@ namespace UnityEngine
             if (pos.HasValue) t.position = pos.Value;
             if (rot.HasValue) t.rotation = rot.Value;
 
-            if (!root.IsAsset)
-            {
-                foreach (GameObject g in root.Walk(true))
-                {
-                    g.sceneRecord = g == root ? root.sceneRecord : null;
-                    Runtime.Register(g);
-                    foreach (Component c in g.components) Runtime.ComponentAdded(c);
-                }
-            }
+            if (!root.IsAsset) Runtime.Adopt(root);
             return root;
         }
 

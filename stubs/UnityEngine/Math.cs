@@ -259,6 +259,20 @@ namespace UnityEngine
             }
             return Normalize(q);
         }
+        public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
+        {
+            t = Mathf.Clamp01(t);
+            float d = Dot(a, b);
+            if (d < 0f) { b = new Quaternion(-b.x, -b.y, -b.z, -b.w); d = -d; }
+            float wa = 1f - t, wb = t;
+            if (d < 0.9995f)
+            {
+                float th = (float)Math.Acos(d), s = (float)Math.Sin(th);
+                wa = (float)Math.Sin(wa * th) / s;
+                wb = (float)Math.Sin(wb * th) / s;
+            }
+            return Normalize(new Quaternion(a.x * wa + b.x * wb, a.y * wa + b.y * wb, a.z * wa + b.z * wb, a.w * wa + b.w * wb));
+        }
         static Quaternion Normalize(Quaternion q)
         {
             float m = (float)Math.Sqrt(Dot(q, q));

@@ -150,18 +150,23 @@ namespace UnityEngine
         public void SetBool(string name, bool value) { SetBool(StringToHash(name), value); }
         public void SetInteger(int id, int value) { parameters[id] = value; }
         public void SetInteger(string name, int value) { SetInteger(StringToHash(name), value); }
-        public void SetTrigger(int id) { parameters[id] = true; }
+        /// <summary>A trigger is kept with the time it was set.</summary>
+        public void SetTrigger(int id) { parameters[id] = Time.time; }
         public void SetTrigger(string name) { SetTrigger(StringToHash(name)); }
         public bool GetBool(string name) { return parameters.TryGetValue(StringToHash(name), out object v) && v is bool b && b; }
         public int GetInteger(string name) { return parameters.TryGetValue(StringToHash(name), out object v) && v is int i ? i : 0; }
-        /// <summary>The parameters set so far, by name (what the stand-in shows of the animation state).</summary>
-        public IDictionary<string, object> Parameters
+        /// <summary>What the stand-in shows of the animation state: bools that are on, integers, triggers of the last second.</summary>
+        public IEnumerable<string> State
         {
             get
             {
-                var d = new SortedDictionary<string, object>();
-                foreach (var kv in parameters) d[Names.TryGetValue(kv.Key, out string n) ? n : kv.Key.ToString()] = kv.Value;
-                return d;
+                foreach (var kv in parameters)
+                {
+                    string n = Names.TryGetValue(kv.Key, out string s) ? s : kv.Key.ToString();
+                    if (kv.Value is bool b && b) yield return n;
+                    else if (kv.Value is int i) yield return n + "=" + i;
+                    else if (kv.Value is float t && Time.time - t < 1f) yield return n + "!";
+                }
             }
         }
     }

@@ -25,6 +25,17 @@ namespace UnityEngine
 
         internal static void Register(GameObject go) { Objects.Add(go); }
 
+        /// <summary>A clone joins the scene: its objects are registered, then the active ones wake.</summary>
+        internal static void Adopt(GameObject root)
+        {
+            foreach (GameObject g in root.Walk(true).ToArray())
+            {
+                Objects.Add(g);
+                Behaviours.AddRange(g.components.OfType<MonoBehaviour>());
+            }
+            if (LoadDepth == 0 && root.activeInHierarchy) Activate(root);
+        }
+
         internal static void ComponentAdded(Component c)
         {
             GameObject go = c.gameObject;
@@ -48,7 +59,6 @@ namespace UnityEngine
             if (c.destroyed || !c.gameObject.activeInHierarchy) return;
             c.OnActivated();
             if (!(c is MonoBehaviour mb)) return;
-            if (!Behaviours.Contains(mb)) Behaviours.Add(mb);
             if (!mb.awoken)
             {
                 mb.awoken = true;
