@@ -45,6 +45,8 @@ namespace Example
                     case "pause": Engine.ApplicationPause(arg == "on"); break;
                     case "scene": Engine.LoadScene(arg); break;
                     case "screen": Screen(); break;
+                    case "signin": SocialService.SignInSucceeds = arg != "fail"; SocialService.PlayerName = rest ?? SocialService.PlayerName; break;
+                    case "recorder": Everyplay.RecorderPresent = arg == "on"; break;
                     case "quit": return false;
                     default: Out.WriteLine("unknown command: " + parts[0] + " (" + Help + ")"); break;
                 }
@@ -56,7 +58,7 @@ namespace Example
             return !Engine.QuitRequested;
         }
 
-        public const string Help = "wait S | call Component.Method [arg] | set Component.Field value | touch down|up | key KeyCode | mic LEVEL | pause on|off | scene Name | screen | quit";
+        public const string Help = "wait S | call Component.Method [arg] | set Component.Field value | touch down|up | key KeyCode | mic LEVEL | pause on|off | scene Name | screen | signin ok|fail [name] | recorder on|off | quit";
 
         static (string type, string member) Split(string target)
         {

@@ -3,6 +3,7 @@ using System.Globalization;
 using System.IO;
 using StandIn;
 using UnityEngine;
+using Unity.Cloud.UserReporting.Plugin;
 
 namespace Example
 {
@@ -12,7 +13,7 @@ namespace Example
     /// </summary>
     public static class Program
     {
-        public const string Usage = "usage: Example [--platform NAME] [--data DIR]";
+        public const string Usage = "usage: Example [--platform NAME] [--data DIR] [--report-url URL]";
 
         public static int Main(string[] args)
         {
@@ -26,6 +27,10 @@ namespace Example
                 {
                     case "--platform":
                         if (!Enum.TryParse(value, out options.Platform)) return Fail("unknown platform " + value);
+                        i++;
+                        break;
+                    case "--report-url":
+                        options.ReportUrl = value;
                         i++;
                         break;
                     case "--data":
@@ -57,6 +62,8 @@ namespace Example
     public class Options
     {
         public RuntimePlatform Platform = RuntimePlatform.LinuxPlayer;
+        /// <summary>The user report service; by default one started on this machine.</summary>
+        public string ReportUrl;
         public string DataDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "runner-game");
     }
 
@@ -69,11 +76,14 @@ namespace Example
             Engine.Platform = options.Platform;
             Engine.DataPath = options.DataDir;
             Directory.CreateDirectory(options.DataDir);
+            UnityUserReporting.Endpoint = options.ReportUrl;
+            UnityUserReporting.ProjectIdentifier = "runner-example";
             Scenes.Register();
         }
 
         public static void Start(Options options)
         {
+            options.ReportUrl = options.ReportUrl ?? new ReportService().Url;
             Setup(options);
             Engine.LoadScene(Scenes.Logos);
         }

@@ -1,7 +1,21 @@
 using UnityEngine;
 
+/// <summary>
+/// Gameplay recording through the recording service: whether this device can record, and the
+/// player's choice, kept between sessions.
+/// </summary>
 public static class EveryplayManager
 {
-	public static bool IsRecSupported() { throw new System.NotImplementedException("issue 11"); }
-	public static bool Record { get { throw new System.NotImplementedException("issue 11"); } set { throw new System.NotImplementedException("issue 11"); } }
+	private const string KeyRecord = "ffc88000";
+
+	public static bool IsRecSupported()
+	{
+		return Everyplay.IsRecordingSupported();
+	}
+
+	public static bool Record
+	{
+		get { return PlayerPrefs.GetInt(KeyRecord, 0) == 1; }
+		set { PlayerPrefs.SetInt(KeyRecord, value ? 1 : 0); }
+	}
 }
