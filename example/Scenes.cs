@@ -16,6 +16,7 @@ namespace Example
             var prefabs = new Prefabs();
             Engine.RegisterScene(Logos, BuildLogos);
             Engine.RegisterScene(Main, () => MainScene.Build(prefabs));
+            Engine.RegisterScene(DemoScene.Name, DemoScene.Build);
         }
 
         /// <summary>Two blank logos, each tapped away or faded out, then the loading text and Main.</summary>

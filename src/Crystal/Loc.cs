@@ -16,7 +16,6 @@ public static class Loc
 	private const string KeyLanguage = "ffc10000";
 
 	private static Dictionary<string, Dictionary<string, string>> Strings;
-	private static Language? Current;
 
 	public static string Get(string key)
 	{
@@ -42,16 +41,16 @@ public static class Loc
 		return key;
 	}
 
+	/// <summary>
+	/// The saved language, English until one is set.
+	/// </summary>
 	public static Language GetLanguage()
 	{
-		if (Current == null)
-			Current = PlayerPrefs.HasKey(KeyLanguage) ? (Language)PlayerPrefs.GetInt(KeyLanguage) : Language.enUS;
-		return Current.Value;
+		return (Language)PlayerPrefs.GetInt(KeyLanguage, (int)Language.enUS);
 	}
 
 	public static void SetLanguage(Language lang)
 	{
-		Current = lang;
 		PlayerPrefs.SetInt(KeyLanguage, (int)lang);
 		if (OnLanguageChange != null)
 			OnLanguageChange();

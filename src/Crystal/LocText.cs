@@ -22,12 +22,15 @@ public class LocText : MonoBehaviour
 	private void Awake()
 	{
 		Txt = GetComponent<Text>();
-		Refresh();
 	}
 
+	/// <summary>
+	/// Shows the text in the language of now, also after a change made while disabled.
+	/// </summary>
 	private void OnEnable()
 	{
 		Loc.OnLanguageChange += Refresh;
+		Refresh();
 	}
 
 	private void OnDisable()

@@ -13,7 +13,7 @@ namespace Crystal
 public static class ServerTime
 {
 	public const string ServerAddr = "pool.ntp.org";
-	public const string ServerAddrTcp = "time.nist.gov";
+	public static string ServerAddrTcp = "time.nist.gov";
 	
 	// ms before timing out
 	public const int	Timeout = 5000;

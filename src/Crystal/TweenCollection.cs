@@ -41,8 +41,11 @@ public class TweenCollection : MonoBehaviour
 	private List<Tween> Ins;
 	private List<Tween> Outs;
 	private List<Tween> Loops;
-	private List<Coroutine> Running = new List<Coroutine>();
-	private Coroutine OutWait;
+	/// <summary>
+	/// The running ins or outs, with the wait for the outs' end; then the running loops.
+	/// </summary>
+	private List<Coroutine> Showing = new List<Coroutine>();
+	private List<Coroutine> Looping = new List<Coroutine>();
 
 	private void Awake()
 	{
@@ -72,29 +75,36 @@ public class TweenCollection : MonoBehaviour
 			RunTweenIns();
 	}
 
+	/// <summary>
+	/// Stops the ins or outs running, then plays the ins.
+	/// </summary>
 	public void RunTweenIns()
 	{
-		StopRunning();
-		Run(Ins);
+		Stop(Showing);
+		Run(Ins, Showing);
 		if (OutAfterIn)
-			OutWait = StartCoroutine(OutsAfter(GetMaxInTime()));
+			Showing.Add(StartCoroutine(OutsAfter(GetMaxInTime())));
 	}
 
+	/// <summary>
+	/// Stops the ins or outs running, then plays the outs; OutEvent fires once they have all ended.
+	/// </summary>
 	public void RunTweenOuts()
 	{
-		StopRunning();
-		List<Coroutine> outs = Run(Outs);
-		OutWait = StartCoroutine(FireOutEvent(outs));
+		Stop(Showing);
+		Run(Outs, Showing);
+		Showing.Add(StartCoroutine(FireOutEvent(Showing.ToArray())));
 	}
 
 	public void RunTweenLoops()
 	{
 		StopTweenLoops();
-		Run(Loops);
+		Run(Loops, Looping);
 	}
 
 	public void StopTweenLoops()
 	{
+		Stop(Looping);
 		foreach (Tween t in Loops)
 			t.Stop();
 	}
@@ -110,26 +120,20 @@ public class TweenCollection : MonoBehaviour
 		return max;
 	}
 
-	private List<Coroutine> Run(List<Tween> group)
+	private void Run(List<Tween> group, List<Coroutine> running)
 	{
-		List<Coroutine> started = new List<Coroutine>();
 		foreach (Tween t in group)
 		{
 			t.SnapToFrom();
-			started.Add(StartCoroutine(t.Run()));
+			running.Add(StartCoroutine(t.Run()));
 		}
-		Running.AddRange(started);
-		return started;
 	}
 
-	private void StopRunning()
+	private void Stop(List<Coroutine> running)
 	{
-		foreach (Coroutine c in Running)
+		foreach (Coroutine c in running)
 			StopCoroutine(c);
-		Running.Clear();
-		if (OutWait != null)
-			StopCoroutine(OutWait);
-		OutWait = null;
+		running.Clear();
 	}
 
 	private IEnumerator OutsAfter(float delay)
@@ -138,11 +142,10 @@ public class TweenCollection : MonoBehaviour
 		RunTweenOuts();
 	}
 
-	private IEnumerator FireOutEvent(List<Coroutine> outs)
+	private IEnumerator FireOutEvent(Coroutine[] outs)
 	{
 		foreach (Coroutine c in outs)
 			yield return c;
-		OutWait = null;
 		OutEvent.Invoke();
 	}
 }
