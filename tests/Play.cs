@@ -20,7 +20,7 @@ namespace Tests
         {
             if (dataDir != null) DataDir = dataDir;
             Host.Setup(new Options { Platform = platform, DataDir = DataDir });
-            commands = new Commands(Log);
+            commands = new Commands(TextWriter.Synchronized(Log));
         }
 
         public Play Do(params string[] lines)
