@@ -168,8 +168,7 @@ namespace Tests
             {
                 play.Do("touch down 100 200", "wait 0.05");
                 Assert.Contains("Positions in pixels: (100, 200)\\nPositions in screen percent: (0.078, 0.278)", play.Screen());
-                Engine.TouchDown(new Vector2(300f, 200f));
-                Engine.Step();
+                play.Do("touch down 300 200", "wait 0.01");
                 Assert.Contains("Pixel velocity = 200.000", play.Screen());
             }
         }
