@@ -17,6 +17,7 @@ namespace Example
             Engine.RegisterScene(Logos, BuildLogos);
             Engine.RegisterScene(Main, () => MainScene.Build(prefabs));
             Engine.RegisterScene(ServicesScene.Name, ServicesScene.Build);
+            Engine.RegisterScene(DemoScene.Name, DemoScene.Build);
         }
 
         /// <summary>Two blank logos, each tapped away or faded out, then the loading text and Main.</summary>
