@@ -15,7 +15,7 @@ namespace Example
         {
             "MainMenu", "ModeMenu", "OptionsMenu", "LanguageMenu", "StatsMenu", "Debug3dTouchMenu", "ModalMsgMenu", "WaitMenu",
             "PromoMenu", "QuitMenu", "PauseMenu", "PlayLoad", "GameMenu", "Tutorial", "IntroMenu", "KnockoutMenu", "ReviveMenu",
-            "GameOverMenu", "PrizeMenu", "ShareMenu", "ChallengeMenu"
+            "GameOverMenu", "PrizeMenu", "ShareMenu", "ChallengeMenu", "FeedbackMenu"
         };
 
         public static void Build(Prefabs prefabs)

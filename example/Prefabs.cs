@@ -95,6 +95,7 @@ namespace Example
                     m.Set("BtnPrizeBg", Button(go.transform, "BtnPrizeBg", m, "ClkPrize"), "BtnPrize", Button(go.transform, "BtnPrize", m, "ClkPrize", label: "prize"), "BtnDone", done);
                 });
                 case "ShareMenu": return Prefab(name, ShareMenu);
+                case "FeedbackMenu": return Prefab(name, ServicePrefabs.MakeFeedback);
                 case "ChallengeMenu": return Prefab(name, go =>
                 {
                     ChallengeMenu m = go.Add<ChallengeMenu>("ImgHard", Image(go.transform, "ImgHard", Sprite("Hard")), "TxtLevel", Loc(go.transform, "TxtLevel", "ChLevel"), "TxtStatus", Loc(go.transform, "TxtStatus", "ChStart"));
@@ -127,6 +128,7 @@ namespace Example
             GameObject quest = Ui("Quest", t);
             quest.Add<QuestMenu>("TxtQuest", Loc(quest.transform, "TxtQuest", "QuestNone"));
             Loc(t, "TxtTap", "TapToPlay");
+            ServicePrefabs.MakeSignInOut(Ui("SignInOut", t));
             menu.Set(
                 "TfmTitle", (RectTransform)title.transform, "TitleLandY", 300f, "TitlePortY", 600f,
                 "ImgMode", imgMode, "LocMode", locMode,
@@ -145,6 +147,7 @@ namespace Example
                 "TxtVersion", Text(go.transform, "TxtVersion"));
             foreach (string clk in new[] { "HowToPlay", "Languages", "Stats", "Credits", "Bug", "RestorePurchases", "3dTouch" })
                 Button(go.transform, "Btn" + clk, m, "Clk" + clk, label: clk);
+            ServicePrefabs.MakeRecord(Ui("RecordMenu", go.transform));
             Closing(go);
         }
 
@@ -248,7 +251,7 @@ namespace Example
                 child.SetActive(false);
             }
             GameObject compete = Ui("Compete", go.transform);
-            compete.Add<CompeteMenu>("LocCompetitors", Loc(compete.transform, "TxtCompeteTitle", "Competitors"), "TxtCompetitors", Text(compete.transform, "TxtCompetitors"));
+            ServicePrefabs.MakeCompete(compete);
             compete.SetActive(false);
             Button(go.transform, "Share", null, null, label: "share your knockout").gameObject.SetActive(false);
         }

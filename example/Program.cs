@@ -89,6 +89,7 @@ namespace Example
         public static void Start(Options options)
         {
             options.ReportUrl = options.ReportUrl ?? new ReportService().Url;
+            if (TimeServer.Server.Start()) Settings.TimeServerAddr = TimeServer.Server.Address;
             Setup(options);
             Engine.LoadScene(Scenes.Logos);
         }

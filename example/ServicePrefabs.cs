@@ -15,7 +15,8 @@ namespace Example
         public static void MakeFeedback(GameObject go)
         {
             Build.Tweens(go).OutEvent.AddPersistentListener(go, "SetActive", false);
-            FeedbackMenu menu = go.Add<FeedbackMenu>("EvtBack", new UnityEvent());
+            FeedbackMenu menu = go.Add<FeedbackMenu>();
+            menu.Set("EvtBack", Build.Event(menu, "Deactivate"));
             Build.Text(go.transform, "TxtTitle", "Report a bug");
             InputField summ = Field(go, "IptSumm"), desc = Field(go, "IptDesc");
             menu.Set("IptSumm", summ, "IptDesc", desc,
