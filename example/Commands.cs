@@ -47,6 +47,7 @@ namespace Example
                     case "screen": Screen(); break;
                     case "signin": SocialService.SignInSucceeds = arg != "fail"; SocialService.PlayerName = rest ?? SocialService.PlayerName; break;
                     case "recorder": Everyplay.RecorderPresent = arg == "on"; break;
+                    case "ad": Ads.AdService.Ready = arg != "none"; if (arg != "none") Ads.AdService.Outcome = (Ads.ShowResult)Enum.Parse(typeof(Ads.ShowResult), arg, true); break;
                     case "quit": return false;
                     default: Out.WriteLine("unknown command: " + parts[0] + " (" + Help + ")"); break;
                 }
@@ -58,7 +59,7 @@ namespace Example
             return !Engine.QuitRequested;
         }
 
-        public const string Help = "wait S | call Component.Method [arg] | set Component.Field value | touch down|up | key KeyCode | mic LEVEL | pause on|off | scene Name | screen | signin ok|fail [name] | recorder on|off | quit";
+        public const string Help = "wait S | call Component.Method [arg] | set Component.Field value | touch down|up | key KeyCode | mic LEVEL | pause on|off | scene Name | screen | signin ok|fail [name] | recorder on|off | ad finished|skipped|failed|none | quit";
 
         static (string type, string member) Split(string target)
         {

@@ -256,18 +256,27 @@ namespace Example
             Button(go.transform, "Share", null, null, label: "share your knockout").gameObject.SetActive(false);
         }
 
+        /// <summary>A panel that stays hidden until its tweens bring it in.</summary>
+        static TweenCollection Hidden(GameObject go)
+        {
+            TweenCollection twn = Tweens(go, inOnStart: false);
+            go.GetComponent<CanvasGroup>().alpha = 0f;
+            return twn;
+        }
+
         void ShareMenu(GameObject go)
         {
             ShareMenu m = go.Add<ShareMenu>();
             TweenCollection twn = Tweens(go);
             twn.OutEvent.AddPersistentListener(m, "Deactivate");
-            GameObject share = Ui("PnlShare", go.transform), upload = Ui("PnlUpload", go.transform), giphy = Ui("PnlGiphy", go.transform);
+            GameObject share = Ui("PnlShareHint", go.transform), upload = Ui("PnlUpload", go.transform), giphy = Ui("PnlGiphy", go.transform);
+            Loc(share.transform, "TxtShareHint", "ShareHint");
             Loc(giphy.transform, "TxtGiphy", "Uploading");
             m.Set("CapPreview", Ui("CapPreview", go.transform).Add<RawImage>(), "TweenCol", twn,
                 "SldRender", Slider(go.transform, "SldRender"), "SldUpload", Slider(upload.transform, "SldUpload"),
                 "TxtWait", Loc(go.transform, "TxtWait", "Rendering").GetComponent<Text>(),
-                "BtnShare", Button(share.transform, "BtnShare", m, "ClkShare", label: "share"),
-                "TwnShare", Tweens(share, inOnStart: false), "TwnUpload", Tweens(upload, inOnStart: false), "TwnGiphy", Tweens(giphy, inOnStart: false),
+                "BtnShare", Button(go.transform, "BtnShare", m, "ClkShare", label: "share"),
+                "TwnShare", Hidden(share), "TwnUpload", Hidden(upload), "TwnGiphy", Hidden(giphy),
                 "EvtBack", Event(m, "ClkClose"));
             Button(go.transform, "BtnClose", m, "ClkClose", label: "close");
         }

@@ -13,7 +13,7 @@ namespace Example
     /// </summary>
     public static class Program
     {
-        public const string Usage = "usage: Example [--platform NAME] [--data DIR] [--report-url URL] [--log Game,Crystal,...]";
+        public const string Usage = "usage: Example [--platform NAME] [--data DIR] [--report-url URL] [--upload-url URL] [--log Game,Crystal,...]";
 
         public static int Main(string[] args)
         {
@@ -31,6 +31,10 @@ namespace Example
                         break;
                     case "--report-url":
                         options.ReportUrl = value;
+                        i++;
+                        break;
+                    case "--upload-url":
+                        options.UploadUrl = value;
                         i++;
                         break;
                     case "--data":
@@ -53,6 +57,8 @@ namespace Example
             {
                 if (!commands.Run(line)) break;
             }
+            // Ends the time fetch's threads too.
+            Environment.Exit(0);
             return 0;
         }
 
@@ -69,6 +75,8 @@ namespace Example
         public RuntimePlatform Platform = RuntimePlatform.LinuxPlayer;
         /// <summary>The user report service; by default one started on this machine.</summary>
         public string ReportUrl;
+        /// <summary>The GIF upload service; by default one started on this machine.</summary>
+        public string UploadUrl;
         public string DataDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "runner-game");
     }
 
@@ -83,12 +91,14 @@ namespace Example
             Directory.CreateDirectory(options.DataDir);
             UnityUserReporting.Endpoint = options.ReportUrl;
             UnityUserReporting.ProjectIdentifier = "runner-example";
+            Giphy.UploadUrl = options.UploadUrl;
             Scenes.Register();
         }
 
         public static void Start(Options options)
         {
             options.ReportUrl = options.ReportUrl ?? new ReportService().Url;
+            options.UploadUrl = options.UploadUrl ?? new UploadService.UploadServer(Path.Combine(options.DataDir, "uploads")).Url;
             if (TimeServer.Server.Start()) Settings.TimeServerAddr = TimeServer.Server.Address;
             Setup(options);
             Engine.LoadScene(Scenes.Logos);

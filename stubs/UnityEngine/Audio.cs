@@ -39,8 +39,6 @@ namespace UnityEngine
         [NonSerialized] bool paused;
         [NonSerialized] float startedAt;
         [NonSerialized] float position;
-        /// <summary>The clip a one-shot played last (what the stand-in shows of it).</summary>
-        [NonSerialized] internal AudioClip lastOneShot;
 
         public bool isPlaying
         {
@@ -77,11 +75,7 @@ namespace UnityEngine
             startedAt = Time.time;
         }
         public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1f); }
-        public void PlayOneShot(AudioClip c, float volumeScale)
-        {
-            lastOneShot = c;
-            if (c != null) StandIn.Engine.Trace("audio", name + " plays " + c.name + " once (vol " + (volume * volumeScale).ToString("0.##") + ")");
-        }
+        public void PlayOneShot(AudioClip c, float volumeScale) { }
         public static void PlayClipAtPoint(AudioClip c, Vector3 position, float volume = 1f)
         {
             if (c != null) StandIn.Engine.Trace("audio", c.name + " plays at " + position);
