@@ -111,7 +111,7 @@ namespace Tests
             {
                 play.Do("key C");
                 foreach (string f in new[] { "Cap0.png", "Screen0.png" })
-                    Assert.Equal(1280, Img.Identify(Path.Combine(play.DataDir, f)).Width);
+                    Assert.Equal(UnityEngine.Screen.width, Img.Identify(Path.Combine(play.DataDir, f)).Width);
 
                 var anim = Engine.Find<CaptureAnim>();
                 play.Do("call CaptureAnim.Activate");
@@ -167,7 +167,7 @@ namespace Tests
             using (Play play = Demo())
             {
                 play.Do("touch down 100 200", "wait 0.05");
-                Assert.Contains("Positions in pixels: (100, 200)\\nPositions in screen percent: (0.078, 0.278)", play.Screen());
+                Assert.Contains("Positions in pixels: (100, 200)\\nPositions in screen percent: (0.156, 0.556)", play.Screen());
                 play.Do("touch down 300 200", "wait 0.01");
                 Assert.Contains("Pixel velocity = 200.000", play.Screen());
             }

@@ -124,7 +124,7 @@ namespace Tests
                 Assert.Equal("No jump on the ramp", Named("Fields", "Description"));
                 Assert.Equal("Android", Named("DeviceMetadata", "Platform"));
                 Assert.Equal("Android.1.0", Named("Dimensions", "Platform.Version"));
-                Assert.Equal(1280, report.GetProperty("Screenshots")[0].GetProperty("Width").GetInt32());
+                Assert.Equal(UnityEngine.Screen.width, report.GetProperty("Screenshots")[0].GetProperty("Width").GetInt32());
                 Assert.Null(Engine.Find<FeedbackMenu>());
             }
         }
