@@ -22,13 +22,13 @@ public static class Difficulty
 	}
 
 	/// <summary>
-	/// A fraction in [0, 1) leaning towards 0.
+	/// A fraction in [0, 1) leaning towards 0: a uniform draw to the power 2 when easy, 3, then 4.
 	/// </summary>
 	private static float Lean()
 	{
 		float u = Random.Range(0f, 0.9999f);
 		float t = u;
-		for (int i = 0; i < (int)Curr; i++)
+		for (int i = 0; i <= (int)Curr; i++)
 			t *= u;
 		return t;
 	}

@@ -1,7 +1,8 @@
 using Crystal;
 
 /// <summary>
-/// The player's shields, persisted. While UseShield is on and one is left, the player holds one.
+/// The player's shields, persisted. While UseShield is on and one is left, the player holds one:
+/// from the start of a run or a revive, and whenever the count changes.
 /// </summary>
 public static class Shields
 {
@@ -22,6 +23,10 @@ public static class Shields
 		EventManager.OnShieldShower += OnShieldShower;
 		EventManager.OnShieldConsumed -= OnShieldConsumed;
 		EventManager.OnShieldConsumed += OnShieldConsumed;
+		EventManager.OnPlay -= Equip;
+		EventManager.OnPlay += Equip;
+		EventManager.OnRevive -= Equip;
+		EventManager.OnRevive += Equip;
 	}
 
 	public static void Add(int amt)
@@ -34,16 +39,19 @@ public static class Shields
 		SetTotal(Total - amt);
 	}
 
-	/// <summary>
-	/// Tells the player's shield when holding one changes.
-	/// </summary>
 	private static void SetTotal(int total)
 	{
-		bool held = Held;
 		Settings.Save(KeyTotal, total);
 		LogWrap.LogFormat(LogCat.Game, "Shields = {0}", total);
-		if (held != Held)
-			EventManager.FireShield(new ShieldEventArgs(Held));
+		Equip();
+	}
+
+	/// <summary>
+	/// Tells the player's shield whether one is held.
+	/// </summary>
+	private static void Equip()
+	{
+		EventManager.FireShield(new ShieldEventArgs(Held));
 	}
 
 	private static void OnShieldShower(ShieldShowerEventArgs e)
@@ -52,12 +60,10 @@ public static class Shields
 	}
 
 	/// <summary>
-	/// A consumed shield is spent; the next one is held if any remain.
+	/// A consumed shield is spent.
 	/// </summary>
 	private static void OnShieldConsumed(ShieldConsumedEventArgs e)
 	{
 		Subtract(1);
-		if (Held)
-			EventManager.FireShield(new ShieldEventArgs(true));
 	}
 }

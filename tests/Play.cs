@@ -15,9 +15,12 @@ namespace Tests
         public readonly StringWriter Log = new StringWriter();
         public readonly string DataDir = Path.Combine(Path.GetTempPath(), "runner-tests", Guid.NewGuid().ToString("N"));
         readonly Commands commands;
+        readonly bool ownsDir;
 
+        /// <summary>A data folder that is given stays after the test, for the next start to read.</summary>
         public Play(RuntimePlatform platform = RuntimePlatform.LinuxPlayer, string dataDir = null)
         {
+            ownsDir = dataDir == null;
             if (dataDir != null) DataDir = dataDir;
             Host.Setup(new Options { Platform = platform, DataDir = DataDir });
             commands = new Commands(TextWriter.Synchronized(Log));
@@ -49,6 +52,27 @@ namespace Tests
             return this;
         }
 
+        /// <summary>From the main menu, a touch held until the game starts, past the first run's tutorial message.</summary>
+        public Play StartRun()
+        {
+            ToMain();
+            Do("touch down");
+            Assert.True(Until(() => UnityEngine.GameObject.FindWithTag("PlayerCamera").GetComponent<Camera>().enabled), Log.ToString());
+            Do("call ModalMsgMenu.Deactivate");
+            return this;
+        }
+
+        public static Transform Player { get { return GameObject.FindWithTag("Player").transform; } }
+
+        /// <summary>An object with a trigger box where the player stands, and a component of its own.</summary>
+        public static T AtPlayer<T>(Vector3 offset, bool trigger = true) where T : Component
+        {
+            var go = new GameObject(typeof(T).Name);
+            go.transform.position = Player.position + offset;
+            go.AddComponent<BoxCollider>().isTrigger = trigger;
+            return go.AddComponent<T>();
+        }
+
         public string Screen()
         {
             int start = Log.GetStringBuilder().Length;
@@ -59,7 +83,7 @@ namespace Tests
         public void Dispose()
         {
             Engine.Reset();
-            try { Directory.Delete(DataDir, true); } catch (IOException) { }
+            if (ownsDir) try { Directory.Delete(DataDir, true); } catch (IOException) { }
         }
     }
 }
