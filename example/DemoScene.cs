@@ -30,6 +30,7 @@ namespace Example
 
             GameObject input = B.Text(ui, "TxtInput").gameObject;
             Btn(ui, "BtnInputReset", input.Add<XInputDemo>(), "ResetData", "Reset input");
+            Permissions(ui);
 
             // The local time server stands in for the public ones; the demo asks it over TCP (daytime).
             TimeServer.Server.Start();
@@ -101,6 +102,14 @@ namespace Example
             burst.Add<ParticleOneshot>();
             B.Text(ui, "Kept", "Kept across scenes").gameObject.Add<DontDestroy>();
             Btn(ui, "BtnMain", B.Go("Loader").Add<LoadLevel>("LevelName", Scenes.Main), "LoadAsync", "To Main");
+        }
+
+        /// <summary>One button per Android permission, cloned from a template prefab into a list.</summary>
+        static void Permissions(Transform ui)
+        {
+            Button template;
+            using (StandIn.Engine.Assets()) template = Btn(null, "BtnPermission", null, null, "");
+            B.Ui("Permissions", ui).Add<TestAllPermissions>("baseButton", template, "content", B.Ui("PermissionList", ui).transform);
         }
 
         static void World()

@@ -13,7 +13,7 @@ namespace Example
     /// </summary>
     public static class Program
     {
-        public const string Usage = "usage: Example [--platform NAME] [--data DIR] [--report-url URL] [--log Game,Crystal,...]";
+        public const string Usage = "usage: Example [--platform NAME] [--data DIR] [--report-url URL] [--mic none|present] [--log Game,Crystal,...]";
 
         public static int Main(string[] args)
         {
@@ -35,6 +35,10 @@ namespace Example
                         break;
                     case "--data":
                         options.DataDir = value;
+                        i++;
+                        break;
+                    case "--mic":
+                        options.Mic = value != "none";
                         i++;
                         break;
                     case "--log":
@@ -67,6 +71,8 @@ namespace Example
     public class Options
     {
         public RuntimePlatform Platform = RuntimePlatform.LinuxPlayer;
+        /// <summary>Whether the device has a microphone.</summary>
+        public bool Mic = true;
         /// <summary>The user report service; by default one started on this machine.</summary>
         public string ReportUrl;
         public string DataDir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "runner-game");
@@ -80,6 +86,7 @@ namespace Example
             Engine.Reset();
             Engine.Platform = options.Platform;
             Engine.DataPath = options.DataDir;
+            Engine.SetMicrophone(options.Mic);
             Directory.CreateDirectory(options.DataDir);
             UnityUserReporting.Endpoint = options.ReportUrl;
             UnityUserReporting.ProjectIdentifier = "runner-example";

@@ -17,8 +17,8 @@ public class Scream : MonoBehaviour
 	private static float Volume;				// average volume
 
 	private const float BaseSensitivity = 1.0f;
-	private const float ThresholdSlow = 0.05f;
-	private const float ThresholdNormal = 0.01f;
+	private const float ThresholdSlow = 0.01f;
+	private const float ThresholdNormal = 0.05f;
 	private static float Sensitivity = BaseSensitivity;
 	private float Counter;
 	/// <summary>

@@ -1,5 +1,5 @@
-// Stand-in for the PermissionPlease Android plug-in (a device's permission dialog): the answer
-// comes from the host. Filled by issue 9.
+// Stand-in for the PermissionPlease Android plug-in (the device's permission dialog): the user's
+// answer comes from the host (StandIn: PermissionPlease.Answer, the example's `permit` command).
 using System;
 
 namespace Plugins.Android.PermissionPlease
@@ -8,9 +8,14 @@ namespace Plugins.Android.PermissionPlease
     {
         public enum AndroidPermission { RECORD_AUDIO }
 
+        /// <summary>What the user answers the next dialogs (host only; granted by default).</summary>
+        public static bool Answer = true;
+
+        /// <summary>Shows the dialog for the permission and calls back with the user's answer.</summary>
         public static void GrantPermission(AndroidPermission permission, Action<bool> requestCallback = null, bool enableLogging = false)
         {
-            throw new NotImplementedException("issue 9");
+            if (enableLogging) UnityEngine.Debug.Log("PermissionPlease: " + permission + (Answer ? " granted" : " denied"));
+            requestCallback?.Invoke(Answer);
         }
     }
 }
