@@ -45,9 +45,11 @@ namespace Example
                     case "pause": Engine.ApplicationPause(arg == "on"); break;
                     case "scene": Engine.LoadScene(arg); break;
                     case "screen": Screen(); break;
+                    case "tap": if (!Engine.Click(Engine.Objects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Button>()).FirstOrDefault(b => b != null && (b.name == arg || b.GetComponentInChildren<Text>()?.text == arg)))) Out.WriteLine("no button " + arg); break;
                     case "signin": SocialService.SignInSucceeds = arg != "fail"; SocialService.PlayerName = rest ?? SocialService.PlayerName; break;
                     case "recorder": Everyplay.RecorderPresent = arg == "on"; break;
                     case "ad": Ads.AdService.Ready = arg != "none"; if (arg != "none") Ads.AdService.Outcome = (Ads.ShowResult)Enum.Parse(typeof(Ads.ShowResult), arg, true); break;
+                    case "permit": Plugins.Android.PermissionPlease.PermissionPlease.Answer = arg == "grant"; break;
                     case "quit": return false;
                     default: Out.WriteLine("unknown command: " + parts[0] + " (" + Help + ")"); break;
                 }
@@ -59,7 +61,7 @@ namespace Example
             return !Engine.QuitRequested;
         }
 
-        public const string Help = "wait S | call Component.Method [arg] | set Component.Field value | touch down|up | key KeyCode | mic LEVEL | pause on|off | scene Name | screen | signin ok|fail [name] | recorder on|off | ad finished|skipped|failed|none | quit";
+        public const string Help = "wait S | call Component.Method [arg] | set Component.Field value | touch down|up | key KeyCode | mic LEVEL | pause on|off | scene Name | screen | tap NAME | signin ok|fail [name] | recorder on|off | ad finished|skipped|failed|none | permit grant|deny | quit";
 
         static (string type, string member) Split(string target)
         {
