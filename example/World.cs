@@ -173,7 +173,7 @@ namespace Example
                         go.Add<Celebration>();
                         break;
                     case ChunkRsc.ChallengeStart:
-                        Trig<ChallengeTrigger>(t, "ChStart", 2f).Set("Type", Chal.Start);
+                        Trig<ChallengeTrigger>(t, "ChStart", 2f).Set("Type", Chal.Start).gameObject.Add<PlayerTrigger>("PlrAction", PlayerAction.Cheer);
                         break;
                     case ChunkRsc.ChallengeGoal:
                         Trig<ChallengeTrigger>(t, "ChComplete", 20f).Set("Type", Chal.Complete);

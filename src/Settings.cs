@@ -53,6 +53,7 @@ public static class Settings
 		Stats.Init();
 		Revive.Init();
 		QuestTracker.Init();
+		Challenge.Init();
 
 		DeviceStartup = DateTime.UtcNow.AddSeconds(-Time.realtimeSinceStartup);
 		ServerTimeFetched = false;
