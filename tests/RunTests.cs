@@ -89,9 +89,9 @@ namespace Tests
                 play.Do("wait 1");
                 Assert.Equal(1, Count("FireworkSingle"));
 
-                Spawn("Chunks/Party", Vector3.right * 5f);
-                Assert.Equal(1, Count("CheerTrigger"));
-                Assert.Equal(6, Count("FireCalm"));
+                Transform party = Spawn("Chunks/Party", Vector3.right * 5f).transform;
+                Assert.NotNull(party.Find("CheerTrigger").GetComponent<PlayerTrigger>());
+                Assert.Equal(6, party.GetComponentsInChildren<ParticleOneshot>().Length);
             }
         }
 
