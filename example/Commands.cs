@@ -47,18 +47,33 @@ namespace Example
                     case "screen": Screen(); break;
                     case "signin": SocialService.SignInSucceeds = arg != "fail"; SocialService.PlayerName = rest ?? SocialService.PlayerName; break;
                     case "recorder": Everyplay.RecorderPresent = arg == "on"; break;
+                    case "remote": Remote(arg, (rest ?? "").Split(' ', StringSplitOptions.RemoveEmptyEntries)); break;
                     case "quit": return false;
                     default: Out.WriteLine("unknown command: " + parts[0] + " (" + Help + ")"); break;
                 }
             }
-            catch (Exception e) when (e is FormatException || e is ArgumentException || e is NullReferenceException && arg == null)
+            catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException || e is NullReferenceException && arg == null)
             {
                 Out.WriteLine("bad command: " + line + " (" + e.Message + ")");
             }
             return !Engine.QuitRequested;
         }
 
-        public const string Help = "wait S | call Component.Method [arg] | set Component.Field value | touch down|up | key KeyCode | mic LEVEL | pause on|off | scene Name | screen | signin ok|fail [name] | recorder on|off | quit";
+        public const string Help = "wait S | call Component.Method [arg] | set Component.Field value | touch down|up | key KeyCode | mic LEVEL | pause on|off | scene Name | screen | signin ok|fail [name] | recorder on|off | remote join NAME [ROOM]|spawn PREFAB [DATA...]|pos X Y Z|rpc METHOD [ARGS...]|leave | quit";
+
+        /// <summary>The host acting for the remote player of the multiplayer room.</summary>
+        static void Remote(string what, string[] w)
+        {
+            switch (what)
+            {
+                case "join": RemotePlayer.Join(w[0], w.Length > 1 ? w[1] : null); break;
+                case "spawn": RemotePlayer.Instantiate(w[0], w.Skip(1).Select(s => RemotePlayer.Parse(s)).ToArray()); break;
+                case "pos": RemotePlayer.SetStream(RemotePlayer.Parse(string.Join(",", w), typeof(Vector3))); break;
+                case "rpc": RemotePlayer.Rpc(w[0], w.Skip(1).ToArray()); break;
+                case "leave": RemotePlayer.Leave(); break;
+                default: throw new ArgumentException("remote join|spawn|pos|rpc|leave");
+            }
+        }
 
         static (string type, string member) Split(string target)
         {

@@ -50,7 +50,7 @@ namespace Example
             music.Add<AudioSource>("clip", Clip("Theme", 60f), "loop", true, "playOnAwake", false);
             music.Add<AudioNode>("Cat", AudCat.Music);
             Go("Scream").Add<Scream>();
-            Go("Versus", tag: "Versus").Add<PhotonView>().gameObject.Add<Versus>();
+            VersusPrefabs.Build(main);
             Go("Shop", tag: "Shop").Add<Shop>();
             PrizeMachine();
         }

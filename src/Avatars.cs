@@ -12,7 +12,10 @@ public static class Avatars
 	private const string KeyActive = "ffc33000";
 	private const string KeyUnlocks = "ffc33010";
 
-	private static int ActiveIdx { get { return ValidateIdx(Settings.Load(KeyActive, 0)); } }
+	/// <summary>
+	/// The chosen avatar's index.
+	/// </summary>
+	public static int ActiveIdx { get { return ValidateIdx(Settings.Load(KeyActive, 0)); } }
 
 	public static int GetTotal()
 	{

@@ -34,6 +34,8 @@ public class MainCanvas : MonoBehaviour
 	[SerializeField] private GameObject PfbChallengeMenu;
 	[SerializeField] private GameObject PfbFeedbackMenu;
 	[SerializeField] private GameObject PfbAnteMenu;
+	[SerializeField] private GameObject PfbVsTimerMenu;
+	[SerializeField] private GameObject PfbVsResultMenu;
 	/// <summary>
 	/// Seconds of the intro before the game starts, unless it is skipped.
 	/// </summary>
@@ -94,6 +96,8 @@ public class MainCanvas : MonoBehaviour
 		EventManager.OnChallenge += OnChallenge;
 		EventManager.OnFeedback += OnFeedback;
 		EventManager.OnAnte += OnAnte;
+		EventManager.OnVsTimer += OnVsTimer;
+		EventManager.OnVsResult += OnVsResult;
 	}
 
 	private void OnDisable()
@@ -123,6 +127,8 @@ public class MainCanvas : MonoBehaviour
 		EventManager.OnChallenge -= OnChallenge;
 		EventManager.OnFeedback -= OnFeedback;
 		EventManager.OnAnte -= OnAnte;
+		EventManager.OnVsTimer -= OnVsTimer;
+		EventManager.OnVsResult -= OnVsResult;
 	}
 
 	/// <summary>
@@ -213,6 +219,14 @@ public class MainCanvas : MonoBehaviour
 	private void OnQuitMenu() { Open(PfbQuitMenu); }
 	private void OnShare() { Open(PfbShareMenu); }
 	private void OnAnte() { Open(PfbAnteMenu); }
+	private void OnVsTimer() { Open(PfbVsTimerMenu); }
+
+	private void OnVsResult(VsResultEventArgs e)
+	{
+		VsResultMenu menu = Open(PfbVsResultMenu).GetComponent<VsResultMenu>();
+		menu.DisplayResult(e.WinnerId, e.Pot);
+		menu.DisplayReward();
+	}
 
 	private void OnCredits()
 	{
