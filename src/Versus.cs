@@ -27,6 +27,9 @@ public class Versus : Photon.PunBehaviour
 	/// while the result menu leads to game over.
 	/// </summary>
 	public static bool Active { get; private set; }
+	/// <summary>
+	/// Each player's stake in this match, and the pot both stakes make.
+	/// </summary>
 	public static int CurrAnte { get; private set; }
 	public static int CurrPot { get; private set; }
 
@@ -57,6 +60,9 @@ public class Versus : Photon.PunBehaviour
 		EventManager.OnRestart -= OnRestart;
 	}
 
+	/// <summary>
+	/// The other player's name in the room.
+	/// </summary>
 	public static string GetOpponentName()
 	{
 		PhotonPlayer[] others = PhotonNetwork.otherPlayers;
@@ -97,6 +103,9 @@ public class Versus : Photon.PunBehaviour
 		PhotonNetwork.JoinOrCreateRoom("Ante" + CurrAnte, new RoomOptions { MaxPlayers = 2 }, null);
 	}
 
+	/// <summary>
+	/// Alone in the room, waits behind the matching overlay; else the match is made.
+	/// </summary>
 	public override void OnJoinedRoom()
 	{
 		if (PhotonNetwork.room.PlayerCount < 2)
