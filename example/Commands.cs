@@ -50,18 +50,33 @@ namespace Example
                     case "recorder": Everyplay.RecorderPresent = arg == "on"; break;
                     case "ad": Ads.AdService.Ready = arg != "none"; if (arg != "none") Ads.AdService.Outcome = (Ads.ShowResult)Enum.Parse(typeof(Ads.ShowResult), arg, true); break;
                     case "permit": Plugins.Android.PermissionPlease.PermissionPlease.Answer = arg == "grant"; break;
+                    case "remote": Remote(arg, (rest ?? "").Split(' ', StringSplitOptions.RemoveEmptyEntries)); break;
                     case "quit": return false;
                     default: Out.WriteLine("unknown command: " + parts[0] + " (" + Help + ")"); break;
                 }
             }
-            catch (Exception e) when (e is FormatException || e is ArgumentException || e is NullReferenceException && arg == null)
+            catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException || e is NullReferenceException && arg == null)
             {
                 Out.WriteLine("bad command: " + line + " (" + e.Message + ")");
             }
             return !Engine.QuitRequested;
         }
 
-        public const string Help = "wait S | call Component.Method [arg] | set Component.Field value | touch down|up | key KeyCode | mic LEVEL | pause on|off | scene Name | screen | tap NAME | signin ok|fail [name] | recorder on|off | ad finished|skipped|failed|none | permit grant|deny | quit";
+        public const string Help = "wait S | call Component.Method [arg] | set Component.Field value | touch down|up | key KeyCode | mic LEVEL | pause on|off | scene Name | screen | tap NAME | signin ok|fail [name] | recorder on|off | ad finished|skipped|failed|none | permit grant|deny | remote join NAME [ROOM]|spawn PREFAB [DATA...]|pos X Y Z|rpc METHOD [ARGS...]|leave | quit";
+
+        /// <summary>The host acting for the remote player of the multiplayer room.</summary>
+        static void Remote(string what, string[] w)
+        {
+            switch (what)
+            {
+                case "join": RemotePlayer.Join(w[0], w.Length > 1 ? w[1] : null); break;
+                case "spawn": RemotePlayer.Instantiate(w[0], w.Skip(1).Select(s => RemotePlayer.Parse(s)).ToArray()); break;
+                case "pos": RemotePlayer.SetStream(RemotePlayer.Parse(string.Join(",", w), typeof(Vector3))); break;
+                case "rpc": RemotePlayer.Rpc(w[0], w.Skip(1).ToArray()); break;
+                case "leave": RemotePlayer.Leave(); break;
+                default: throw new ArgumentException("remote join|spawn|pos|rpc|leave");
+            }
+        }
 
         static (string type, string member) Split(string target)
         {
