@@ -171,7 +171,7 @@ namespace Example
         void Screen()
         {
             Out.WriteLine("== screen: scene " + Engine.SceneName + " ==");
-            Camera cam = Engine.Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Camera>()).FirstOrDefault(c => c.enabled);
+            Camera cam = Engine.Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Camera>()).Where(c => c.enabled).OrderByDescending(c => c.depth).FirstOrDefault();
             Out.WriteLine("camera: " + (cam == null ? "none" : cam.name));
             var menus = Engine.Behaviours.Where(b => b.isActiveAndEnabled && b.GetType().Name.EndsWith("Menu")).Select(b => b.GetType().Name).Distinct();
             Out.WriteLine("menus: " + string.Join(", ", menus));

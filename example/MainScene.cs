@@ -39,7 +39,7 @@ namespace Example
             GameObject ko = Camera("KnockoutCamera", "KnockoutCamera", false);
             ko.Add<CaptureAnim>("Count", 20);
             ko.Add<KnockoutCamera>();
-            Camera("FoeCamera", null, false).Add<FoeCamera>();
+            Camera("FoeCamera", null, false).Add<FoeCamera>().GetComponent<Camera>().depth = 1f;
 
             Object.Instantiate(World.Player(), new Vector3(-3f, 0f, 0f), Quaternion.identity);
             GameObject scenery = Go("MenuScenery");
@@ -70,6 +70,7 @@ namespace Example
             Transform t = go.transform;
             PropRotateCurve Gear(string name) => Go(name, t).Add<PropRotateCurve>("Curve", World.Curve, "LoopTime", 0.75f, "PlayOnStart", false, "Offset", new Vector3(0f, 0f, 90f));
             GameObject cam = Camera("PrizeCamera", null, false);
+            cam.GetComponent<Camera>().depth = 2f;
             cam.transform.SetParent(t, false);
             cam.transform.localPosition = new Vector3(0f, 2f, -6f);
             PrizeCamera prizeCam = cam.Add<PrizeCamera>("ZoomTarget", Go("ZoomTarget", t).At(0f, 1.5f, -3f).transform);

@@ -145,10 +145,12 @@ namespace Example
                     case ChunkRsc.Flat:
                         Trig<ZoomTrigger>(t, "Zoom", 12f).Set("AddOffset", new Vector3(0f, 2f, -2f), "AddLookAt", new Vector3(1f, 0f, 0f));
                         Trig<PlayerTrigger>(t, "Uneasy", 15f).Set("PlrAction", PlayerAction.IdleUneasy);
-                        Spawn<SpawnPickup>(t, "SPShield", 18f, 0.5f, 0f, PickupRsc.Shield, 1, 1);
+                        Spawn<SpawnPickup>(t, "SPShield", 16f, 0.5f, 0f, PickupRsc.Shield, 1, 1);
+                        Trig<JumpTrigger>(t, "Jump", 20.6f);
+                        Spawn<SpawnObstacle>(t, "SPWall", 22f, 0f, 0f, ObstacleRsc.Wall, 1, 1);
                         break;
                     case ChunkRsc.Hurdles:
-                        Trig<JumpTrigger>(t, "Jump", 13.5f);
+                        Trig<JumpTrigger>(t, "Jump", 14.5f);
                         Spawn<SpawnObstacle>(t, "SPCrate", 16f, 0f, 0f, ObstacleRsc.Crate, 1, 1);
                         Spawn<SpawnPickup>(t, "SPMegaCoin", 16f, 2.2f, 0f, PickupRsc.MegaCoin, 1, 1);
                         break;
@@ -158,7 +160,7 @@ namespace Example
                         tramp.Add<BoxCollider>("center", new Vector3(0f, 0.02f, 0f), "size", new Vector3(2f, 0.04f, 4f));
                         tramp.Add<Prop>("RscMesh", PropRsc.Trampoline);
                         tramp.Add<TrampolineTrigger>("Clip", Clip("Boing"), "JumpMult", 1.3f, "Curve", Curve, "IdleCurve", Curve, "TriggerLimit", 0);
-                        GameObject ball = Go("BigBall", t).At(21f, 1f);
+                        GameObject ball = Go("BigBall", t).At(15.2f, 1f);
                         ball.Add<SphereCollider>("radius", 1f);
                         ball.Add<Prop>("RscMesh", PropRsc.Ball);
                         ball.Add<BigBallTrigger>("Clip", Clip("BallHit"), "Curve", Curve, "TriggerLimit", 0);
@@ -187,7 +189,7 @@ namespace Example
             return Prefab(rsc.ToString(), go =>
             {
                 go.layer = (int)LayerIds.Obstacle;
-                go.Add<BoxCollider>("center", new Vector3(0f, 0.5f, 0f), "size", foe ? new Vector3(0.5f, 2f, 6f) : Vector3.one);
+                go.Add<BoxCollider>("center", new Vector3(0f, foe ? 0.75f : 0.5f, 0f), "size", foe ? new Vector3(0.5f, 1.5f, 6f) : Vector3.one);
                 go.Add<Obstacle>("Rsc", rsc, "Foe", foe);
             }, ui: false);
         }

@@ -11,6 +11,8 @@ public class Obstacle : MonoBehaviour
 	[SerializeField] private float Impulse = 150f;
 	[SerializeField] private bool Foe;
 
+	private bool FoeShown;
+
 	private void OnCollisionEnter(Collision c)
 	{
 		if (!c.gameObject.CompareTag("Player"))
@@ -36,8 +38,6 @@ public class Obstacle : MonoBehaviour
 	public void Disable()
 	{
 		gameObject.SetActive(false);
-		if (Foe)
-			EventManager.FireFoe(new FoeEventArgs(false));
 	}
 
 	public void Reset(Vector3 pos, Quaternion rot)
@@ -46,6 +46,21 @@ public class Obstacle : MonoBehaviour
 		transform.rotation = rot;
 		gameObject.SetActive(true);
 		if (Foe)
+		{
+			FoeShown = true;
 			EventManager.FireFoe(new FoeEventArgs(true));
+		}
+	}
+
+	/// <summary>
+	/// A foe going back to its pool, or away with its chunk, is no longer shown.
+	/// </summary>
+	private void OnDisable()
+	{
+		if (FoeShown)
+		{
+			FoeShown = false;
+			EventManager.FireFoe(new FoeEventArgs(false));
+		}
 	}
 }

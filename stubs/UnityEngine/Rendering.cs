@@ -15,6 +15,8 @@ namespace UnityEngine
 {
     public class Camera : Behaviour
     {
+        /// <summary>Cameras of greater depth draw over the others.</summary>
+        public float depth;
         public float aspect { get { return (float)Screen.width / Screen.height; } }
     }
 
