@@ -51,7 +51,7 @@ namespace Example
                     case "ad": Ads.AdService.Ready = arg != "none"; if (arg != "none") Ads.AdService.Outcome = (Ads.ShowResult)Enum.Parse(typeof(Ads.ShowResult), arg, true); break;
                     case "permit": Plugins.Android.PermissionPlease.PermissionPlease.Answer = arg == "grant"; break;
                     case "remote": Remote(arg, (rest ?? "").Split(' ', StringSplitOptions.RemoveEmptyEntries)); break;
-                    case "quit": return false;
+                    case "quit": Application.Quit(); return false;
                     default: Out.WriteLine("unknown command: " + parts[0] + " (" + Help + ")"); break;
                 }
             }
@@ -185,6 +185,14 @@ namespace Example
             }
             foreach (GameObject root in Engine.Objects.Where(g => g.transform.parent == null && g.activeInHierarchy && g.transform is RectTransform))
                 Print(root, 0);
+            // The demo scenes show their prop animations; in the game they move its pickups and props.
+            foreach (GameObject prop in Engine.Objects.Where(g => Engine.SceneName != Scenes.Main && g.activeInHierarchy && g.GetComponents<MonoBehaviour>().Any(c => c.GetType().Name.StartsWith("Prop") && c.GetType().Namespace == "Crystal")))
+            {
+                Transform t = prop.transform;
+                Material m = prop.GetComponent<Renderer>()?.materials.FirstOrDefault();
+                Out.WriteLine("prop " + prop.name + ": pos " + t.localPosition.ToString("F2") + " rot " + t.localEulerAngles.ToString("F0") + " scale " + t.localScale.ToString("F2") +
+                    (m == null ? "" : " colour " + m.color + " offset " + m.mainTextureOffset.ToString("F2")));
+            }
         }
 
         void Print(GameObject go, int depth)
