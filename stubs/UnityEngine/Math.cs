@@ -28,12 +28,6 @@ namespace UnityEngine
         public static float Clamp01(float v) { return Clamp(v, 0f, 1f); }
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
         public static int RoundToInt(float f) { return (int)Math.Round(f, MidpointRounding.ToEven); }
-        public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-        public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
-        public static float Sin(float f) { return (float)Math.Sin(f); }
-        public static float Cos(float f) { return (float)Math.Cos(f); }
-        public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
-        public static bool Approximately(float a, float b) { return Abs(b - a) < Max(1E-06f * Max(Abs(a), Abs(b)), 1E-45f * 8f); }
     }
 
     [Serializable]
@@ -42,7 +36,6 @@ namespace UnityEngine
         public float x, y;
         public Vector2(float x, float y) { this.x = x; this.y = y; }
         public static Vector2 zero { get { return new Vector2(0, 0); } }
-        public static Vector2 one { get { return new Vector2(1, 1); } }
         public float magnitude { get { return (float)Math.Sqrt(x * x + y * y); } }
         public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
         public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
@@ -99,7 +92,6 @@ namespace UnityEngine
             return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
         }
         public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
-        public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return a + (b - a) * t; }
         public static float Angle(Vector3 from, Vector3 to)
         {
@@ -289,11 +281,9 @@ namespace UnityEngine
         public float r, g, b, a;
         public Color(float r, float g, float b, float a = 1f) { this.r = r; this.g = g; this.b = b; this.a = a; }
         public static Color white { get { return new Color(1, 1, 1, 1); } }
-        public static Color black { get { return new Color(0, 0, 0, 1); } }
         public static Color red { get { return new Color(1, 0, 0, 1); } }
         public static Color green { get { return new Color(0, 1, 0, 1); } }
         public static Color yellow { get { return new Color(1, 0.921568632f, 0.0156862754f, 1); } }
-        public static Color clear { get { return new Color(0, 0, 0, 0); } }
         public static Color Lerp(Color a, Color b, float t)
         {
             t = Mathf.Clamp01(t);
@@ -339,17 +329,12 @@ namespace UnityEngine
         {
             return min.x <= o.max.x && max.x >= o.min.x && min.y <= o.max.y && max.y >= o.min.y && min.z <= o.max.z && max.z >= o.min.z;
         }
-        public bool Contains(Vector3 p)
-        {
-            return p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y && p.z >= min.z && p.z <= max.z;
-        }
     }
 
     public struct Ray
     {
         public Vector3 origin, direction;
         public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-        public Vector3 GetPoint(float d) { return origin + direction * d; }
     }
 
     public struct RaycastHit
@@ -393,10 +378,6 @@ namespace UnityEngine
     {
         public Keyframe[] keys = new Keyframe[0];
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
-        public static AnimationCurve Linear(float t0, float v0, float t1, float v1)
-        {
-            return new AnimationCurve(new Keyframe(t0, v0), new Keyframe(t1, v1));
-        }
         public static AnimationCurve EaseInOut(float t0, float v0, float t1, float v1)
         {
             var keys = new Keyframe[9];

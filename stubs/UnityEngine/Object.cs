@@ -16,7 +16,6 @@ namespace UnityEngine
         static int s_NextId;
 
         public virtual string name { get { return m_Name; } set { m_Name = value; } }
-        public int GetInstanceID() { return m_Id; }
 
         static bool IsNull(Object o) { return (object)o == null || o.destroyed; }
         public static bool operator ==(Object a, Object b)
@@ -200,11 +199,6 @@ namespace UnityEngine
         {
             return Runtime.LiveObjects().FirstOrDefault(g => g.tag == tag && g.activeInHierarchy);
         }
-        public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-        public static GameObject Find(string name)
-        {
-            return Runtime.LiveObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
-        }
     }
 
     public class Component : Object
@@ -248,7 +242,6 @@ namespace UnityEngine
         public void StopCoroutine(IEnumerator routine) { Runtime.StopCoroutine(this, routine); }
         public void StopCoroutine(Coroutine routine) { Runtime.StopCoroutine(routine); }
         public void StopAllCoroutines() { Runtime.StopCoroutines(this); }
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class ScriptableObject : Object
@@ -297,8 +290,6 @@ namespace UnityEngine
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
         public Vector3 up { get { return rotation * Vector3.up; } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
 
         public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
         public Vector3 InverseTransformPoint(Vector3 p)
@@ -336,8 +327,6 @@ namespace UnityEngine
             m_Parent.children.Insert(Mathf.Clamp(index, 0, m_Parent.children.Count), this);
         }
         public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-        public int GetSiblingIndex() { return m_Parent == null ? 0 : m_Parent.children.IndexOf(this); }
 
         /// <summary>The direct child with that name, or a path of names separated by '/'.</summary>
         public Transform Find(string n)
@@ -355,14 +344,12 @@ namespace UnityEngine
         public void LookAt(Transform target) { LookAt(target.position); }
         public void Rotate(Vector3 eulers) { localRotation = localRotation * Quaternion.Euler(eulers); }
         public void Rotate(Vector3 axis, float angle) { localRotation = localRotation * Quaternion.AngleAxis(angle, axis); }
-        public void Translate(Vector3 v) { position += v; }
     }
 
     public class RectTransform : Transform
     {
         public Rect rect = new Rect(0, 0, 100, 100);
         public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
-        public Vector2 sizeDelta { get { return new Vector2(rect.width, rect.height); } set { rect.width = value.x; rect.height = value.y; } }
     }
 
     public sealed class SerializeField : Attribute { }

@@ -104,7 +104,6 @@ namespace UnityEngine
         public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
         public ContactPoint[] contacts { get; internal set; }
         public Vector3 impulse { get; internal set; }
-        public Vector3 relativeVelocity { get; internal set; }
     }
 
     public static class Physics
@@ -206,8 +205,8 @@ namespace UnityEngine
             Vector3 point = (min + max) * 0.5f;
             float mass = da && db ? Mathf.Min(ra.mass, rb.mass) : da ? ra.mass : db ? rb.mass : 1f;
             Vector3 impulse = normal * Mathf.Max(0f, closing) * mass;
-            var ca = new Collision { collider = b, contacts = new[] { new ContactPoint { point = point, normal = normal } }, impulse = impulse, relativeVelocity = relative };
-            var cb = new Collision { collider = a, contacts = new[] { new ContactPoint { point = point, normal = -normal } }, impulse = impulse, relativeVelocity = -relative };
+            var ca = new Collision { collider = b, contacts = new[] { new ContactPoint { point = point, normal = normal } }, impulse = impulse };
+            var cb = new Collision { collider = a, contacts = new[] { new ContactPoint { point = point, normal = -normal } }, impulse = impulse };
             Message(a, "OnCollisionEnter", ca);
             Message(b, "OnCollisionEnter", cb);
         }

@@ -149,14 +149,9 @@ namespace UnityEngine
         static readonly Dictionary<int, string> Names = new Dictionary<int, string>();
 
         public void SetBool(int id, bool value) { parameters[id] = value; }
-        public void SetBool(string name, bool value) { SetBool(StringToHash(name), value); }
         public void SetInteger(int id, int value) { parameters[id] = value; }
-        public void SetInteger(string name, int value) { SetInteger(StringToHash(name), value); }
         /// <summary>A trigger is kept with the time it was set.</summary>
         public void SetTrigger(int id) { parameters[id] = Time.time; }
-        public void SetTrigger(string name) { SetTrigger(StringToHash(name)); }
-        public bool GetBool(string name) { return parameters.TryGetValue(StringToHash(name), out object v) && v is bool b && b; }
-        public int GetInteger(string name) { return parameters.TryGetValue(StringToHash(name), out object v) && v is int i ? i : 0; }
         /// <summary>What the stand-in shows of the animation state: bools that are on, integers, triggers of the last second.</summary>
         public IEnumerable<string> State
         {
