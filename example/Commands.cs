@@ -172,7 +172,8 @@ namespace Example
         {
             Out.WriteLine("== screen: scene " + Engine.SceneName + " ==");
             Camera cam = Engine.Objects.Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Camera>()).Where(c => c.enabled).OrderByDescending(c => c.depth).FirstOrDefault();
-            Out.WriteLine("camera: " + (cam == null ? "none" : cam.name));
+            MobileBloom bloom = cam == null ? null : cam.GetComponent<MobileBloom>();
+            Out.WriteLine("camera: " + (cam == null ? "none" : cam.name) + (bloom != null && bloom.enabled ? " (bloom)" : ""));
             var menus = Engine.Behaviours.Where(b => b.isActiveAndEnabled && b.GetType().Name.EndsWith("Menu")).Select(b => b.GetType().Name).Distinct();
             Out.WriteLine("menus: " + string.Join(", ", menus));
             GameObject player = GameObject.FindWithTag("Player");
