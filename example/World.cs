@@ -119,11 +119,11 @@ namespace Example
             return Array.ConvertAll(xs, x => Go("Vfx", parent).At(x, 2f).transform);
         }
 
-        static void Spawn<T>(Transform parent, string name, float x, float y, float width, object rsc, int min, int max) where T : SpawnPoint
+        static void Spawn<T>(Transform parent, string name, float x, float y, float width, object rsc, int min, int max, SpawnAmt amt = SpawnAmt.Random_Low) where T : SpawnPoint
         {
             GameObject go = Go(name, parent).At(x, y);
             if (width > 0f) go.Add<BoxCollider>("size", new Vector3(width, 0f, 0f));
-            go.Add<T>("Rsc", rsc, "ActivateOnLoad", true, "NumMin", min, "NumMax", max, "EvenSpacing", new Bool3(true, false, false));
+            go.Add<T>("Rsc", rsc, "ActivateOnLoad", true, "NumMin", min, "NumMax", max, "NumMethod", amt, "EvenSpacing", new Bool3(true, false, false));
         }
 
         /// <summary>
@@ -145,7 +145,7 @@ namespace Example
                     case ChunkRsc.Flat:
                         Trig<ZoomTrigger>(t, "Zoom", 12f).Set("AddOffset", new Vector3(0f, 2f, -2f), "AddLookAt", new Vector3(1f, 0f, 0f));
                         Trig<PlayerTrigger>(t, "Uneasy", 15f).Set("PlrAction", PlayerAction.IdleUneasy);
-                        Spawn<SpawnPickup>(t, "SPShield", 16f, 0.5f, 0f, PickupRsc.Shield, 1, 1);
+                        Spawn<SpawnPickup>(t, "SPShield", 16f, 0.5f, 0.1f, PickupRsc.Shield, 0, 1, SpawnAmt.Random_High);
                         Trig<JumpTrigger>(t, "Jump", 20.6f);
                         Spawn<SpawnObstacle>(t, "SPWall", 22f, 0f, 0f, ObstacleRsc.Wall, 1, 1);
                         break;
@@ -173,6 +173,7 @@ namespace Example
                         Trig<PlayerTrigger>(t, "Cheer", 14f).Set("PlrAction", PlayerAction.Cheer);
                         Trig<GoalTrigger>(t, "Goal", 16f).Set("AudVfx", Sound(t, "Goal"), "TfmVfx", Points(t, 16f, 17f));
                         go.Add<Celebration>();
+                        Spawn<SpawnObstacle>(t, "SPCrate", 22.5f, 0f, 0f, ObstacleRsc.Crate, 1, 1);
                         break;
                     case ChunkRsc.ChallengeStart:
                         Trig<ChallengeTrigger>(t, "ChStart", 2f).Set("Type", Chal.Start).gameObject.Add<PlayerTrigger>("PlrAction", PlayerAction.Cheer);
