@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// Gameplay recording through the recording service: whether this device can record, and the
 /// player's choice, kept between sessions.
@@ -15,7 +13,7 @@ public static class EveryplayManager
 
 	public static bool Record
 	{
-		get { return PlayerPrefs.GetInt(KeyRecord, 0) == 1; }
-		set { PlayerPrefs.SetInt(KeyRecord, value ? 1 : 0); }
+		get { return Settings.Load(KeyRecord, 0) == 1; }
+		set { Settings.Save(KeyRecord, value ? 1 : 0); }
 	}
 }
