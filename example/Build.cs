@@ -24,8 +24,22 @@ namespace Example
         {
             var go = new GameObject(name, typeof(RectTransform));
             Place(go, parent, tag, 5);
+            return Anchor(go, Vector2.zero, new Vector2(1f, 1f), Vector2.zero);
+        }
+
+        /// <summary>Anchors an element in its parent, as the editor's rect tool does: panels fill their parent.</summary>
+        public static GameObject Anchor(GameObject go, Vector2 min, Vector2 max, Vector2 size)
+        {
+            var rt = (RectTransform)go.transform;
+            rt.anchorMin = min;
+            rt.anchorMax = max;
+            rt.sizeDelta = size;
+            rt.pivot = new Vector2(0.5f, min.y);
             return go;
         }
+
+        /// <summary>A button's place: a strip along the foot of its parent, clear of the open middle that a touch plays on.</summary>
+        public static GameObject Foot(GameObject go) { return Anchor(go, Vector2.zero, new Vector2(1f, 0f), new Vector2(0f, 40f)); }
 
         static void Place(GameObject go, Transform parent, string tag, int layer)
         {
@@ -65,9 +79,10 @@ namespace Example
             }
         }
 
+        /// <summary>A text; texts and pictures catch no touch, only buttons and the panels that block do.</summary>
         public static Text Text(Transform parent, string name, string text = "")
         {
-            return Ui(name, parent).Add<Text>("text", text);
+            return Ui(name, parent).Add<Text>("text", text, "raycastTarget", false);
         }
 
         /// <summary>A text that shows a localised key.</summary>
@@ -79,13 +94,13 @@ namespace Example
 
         public static Image Image(Transform parent, string name, Sprite sprite = null)
         {
-            return Ui(name, parent).Add<Image>("sprite", sprite);
+            return Ui(name, parent).Add<Image>("sprite", sprite, "raycastTarget", false);
         }
 
         /// <summary>A button wired to a method of a target, with a label and the button effect.</summary>
         public static Button Button(Transform parent, string name, Object target, string method, object arg = null, string label = null)
         {
-            GameObject go = Ui(name, parent);
+            GameObject go = Foot(Ui(name, parent));
             go.Add<Image>();
             Button b = go.Add<Button>();
             RectTransform icon = (RectTransform)Ui("Icon", go.transform).transform;
@@ -120,9 +135,12 @@ namespace Example
             return twn;
         }
 
-        public static Slider Slider(Transform parent, string name, float max = 1f)
+        /// <summary>A slider whose change, where wired, calls the method.</summary>
+        public static Slider Slider(Transform parent, string name, Object target = null, string method = null, float max = 1f)
         {
-            return Ui(name, parent).Add<Slider>("maxValue", max);
+            Slider s = Ui(name, parent).Add<Slider>("maxValue", max);
+            if (target != null) s.onValueChanged.AddPersistentListener(target, method);
+            return s;
         }
 
         public static InputField Input(Transform parent, string name)

@@ -211,8 +211,8 @@ namespace Example
             Text text = go.GetComponent<Text>();
             if (text != null && text.enabled && text.text.Length > 0) parts.Add("\"" + text.text.Replace("\n", "\\n") + "\"");
             Button button = go.GetComponent<Button>();
-            if (button != null) parts.Add(button.IsInteractable() ? "[button]" : "[button, disabled]");
             Toggle toggle = go.GetComponent<Toggle>();
+            if (button != null) parts.Add(button.IsInteractable() && (toggle == null || toggle.IsInteractable()) ? "[button]" : "[button, disabled]");
             if (toggle != null) parts.Add(toggle.isOn ? "[x]" : "[ ]");
             Slider slider = go.GetComponent<Slider>();
             if (slider != null) parts.Add("[slider " + slider.value.ToString("0.###") + "/" + slider.maxValue.ToString("0.###") + "]");

@@ -34,8 +34,6 @@ namespace Example
             menuCam.Add<AudioListener>();
             menuCam.Add<MainMenuCamera>();
             Camera("PlayerCamera", "PlayerCamera", false).Add<PlayerCamera>();
-            GameObject intro = Camera("IntroCamera", null, false);
-            intro.Add<IntroCamera>("Anim", Go("IntroAnim", intro.transform).Add<Animation>("length", 3f));
             GameObject ko = Camera("KnockoutCamera", "KnockoutCamera", false);
             ko.Add<CaptureAnim>("Count", 20);
             ko.Add<KnockoutCamera>();
@@ -55,7 +53,7 @@ namespace Example
             PrizeMachine();
         }
 
-        static GameObject Camera(string name, string tag, bool enabled)
+        public static GameObject Camera(string name, string tag, bool enabled)
         {
             GameObject go = Go(name, tag: tag);
             go.Add<Camera>().enabled = enabled;

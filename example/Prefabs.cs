@@ -41,6 +41,7 @@ namespace Example
                 case "Debug3dTouchMenu": return Prefab(name, Debug3dTouchMenu);
                 case "ModalMsgMenu": return Prefab(name, go =>
                 {
+                    go.Add<Image>();
                     ModalMsgMenu m = go.Add<ModalMsgMenu>("TxtTitle", Text(go.transform, "TxtTitle"), "TxtBody", Text(go.transform, "TxtBody"), "ScbBody", Scrollbar(go.transform, "ScbBody"));
                     Tweens(go);
                     m.Set("EvtBack", Event(m, "Deactivate"));
@@ -74,7 +75,7 @@ namespace Example
                 case "GameMenu": return Prefab(name, GameMenu);
                 case "Tutorial": return Prefab(name, go =>
                 {
-                    go.Add<Image>();
+                    go.Add<Image>("raycastTarget", false);
                     go.Add<AudioSource>("clip", Clip("TutorialTap"), "playOnAwake", false);
                     go.Add<TutorialMove>("SprFinger", Sprite("Finger"), "SprFingerTap", Sprite("FingerTap"), "SprInhale", Sprite("Inhale"), "SprExhale", Sprite("Exhale"));
                 });
@@ -157,10 +158,10 @@ namespace Example
         void Debug3dTouchMenu(GameObject go)
         {
             Debug3dTouchMenu m = go.Add<Debug3dTouchMenu>();
-            GameObject readout = Prefab("Txt3dTouch", r => r.Add<Text>().gameObject.Add<Debug3dTouch>());
+            GameObject readout = Prefab("Txt3dTouch", r => r.Add<Text>("raycastTarget", false).gameObject.Add<Debug3dTouch>());
             m.Set("TglReadout", Toggle(go.transform, "TglReadout", m, "ClkReadout"),
                 "TxtThreshold", Text(go.transform, "TxtThreshold"),
-                "SldThreshold", Slider(go.transform, "SldThreshold"),
+                "SldThreshold", Slider(go.transform, "SldThreshold", m, "ClkSlider"),
                 "Pfb3dTouch", readout.GetComponent<Debug3dTouch>());
             Closing(go);
         }
@@ -200,8 +201,7 @@ namespace Example
             GameObject pause = Ui("PnlPause", go.transform);
             Button(pause.transform, "BtnPause", m, "ClkPause", label: "pause");
             GameObject scream = Ui("PnlScream", go.transform);
-            Slider sld = Slider(scream.transform, "SldScream", 3f);
-            Button(scream.transform, "BtnScream", m, "ClkScream", label: "sensitivity");
+            Slider sld = Slider(scream.transform, "SldScream", m, "ClkScream", 3f);
             Text(scream.transform, "TxtDebugScream").gameObject.Add<DebugScream>();
             m.Set("PnlVersus", versus, "PnlPause", pause, "PnlScream", scream, "SldScream", sld,
                 "AudPause", go.Add<AudioSource>("clip", Clip("Pause"), "playOnAwake", false));

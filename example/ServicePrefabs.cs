@@ -45,7 +45,7 @@ namespace Example
         /// <summary>The sign-in button: its label offers sign in or sign out.</summary>
         public static void MakeSignInOut(GameObject go)
         {
-            go.Add<Image>();
+            Build.Foot(go).Add<Image>();
             Button btn = go.Add<Button>();
             SignInOut sign = go.Add<SignInOut>("BtnSign", btn, "SprAos", Build.Sprite("SignInAos"),
                 "ImgSign", Build.Image(go.transform, "ImgSign", Build.Sprite("SignIn")),

@@ -91,6 +91,12 @@ namespace Example
                 Floor(go.transform, -8f, 20f);
                 go.Add<Chunk>("Endpoint", Go("Endpoint", go.transform).At(12f, 0f).transform);
                 Go("Tree", go.transform).At(2f, 0f, 3f).Add<Prop>("RscMesh", PropRsc.Tree);
+                // The intro's camera comes with the starting area; its animated rig plays as the run begins.
+                GameObject anim = Go("IntroAnim", go.transform).At(-3f, 2f, -6f);
+                anim.transform.localRotation = Quaternion.Euler(10f, 90f, 0f);
+                GameObject intro = MainScene.Camera("IntroCamera", null, false);
+                intro.transform.SetParent(go.transform, false);
+                intro.Add<IntroCamera>("Anim", anim.Add<Animation>("length", 2f));
             }, ui: false);
         }
 

@@ -347,8 +347,21 @@ namespace UnityEngine
 
     public class RectTransform : Transform
     {
-        public Rect rect = new Rect(0, 0, 100, 100);
+        public Vector2 anchorMin = new Vector2(0.5f, 0.5f), anchorMax = new Vector2(0.5f, 0.5f), pivot = new Vector2(0.5f, 0.5f);
+        public Vector2 sizeDelta = new Vector2(100f, 100f);
         public Vector2 anchoredPosition { get { return localPosition; } set { localPosition = new Vector3(value.x, value.y, localPosition.z); } }
+        public Rect rect { get { Vector2 size = ScreenRect().size; return new Rect(-pivot.x * size.x, -pivot.y * size.y, size.x, size.y); } }
+
+        /// <summary>Where it lies on the screen: a root (the canvas) covers the screen; a child is anchored in its parent.</summary>
+        internal Rect ScreenRect()
+        {
+            if (!(parent is RectTransform p)) return new Rect(0f, 0f, Screen.width, Screen.height);
+            Rect pr = p.ScreenRect();
+            Vector2 size = new Vector2((anchorMax.x - anchorMin.x) * pr.width + sizeDelta.x, (anchorMax.y - anchorMin.y) * pr.height + sizeDelta.y);
+            float x = pr.x + Mathf.Lerp(anchorMin.x, anchorMax.x, pivot.x) * pr.width + anchoredPosition.x - pivot.x * size.x;
+            float y = pr.y + Mathf.Lerp(anchorMin.y, anchorMax.y, pivot.y) * pr.height + anchoredPosition.y - pivot.y * size.y;
+            return new Rect(x, y, size.x, size.y);
+        }
     }
 
     public sealed class SerializeField : Attribute { }

@@ -171,7 +171,10 @@ namespace UnityEngine
     public class Animation : Behaviour
     {
         public float length = 1f;
+        public bool playAutomatically = true;
         [NonSerialized] float started = -1f;
+        /// <summary>One that plays automatically plays its clip when it is enabled.</summary>
+        internal override void OnActivated() { if (playAutomatically && enabled) Play(); }
         public bool isPlaying { get { return started >= 0f && Time.time < started + length; } }
         public void Play() { started = Time.time; }
         public void Stop() { started = -1f; }

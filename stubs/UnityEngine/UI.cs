@@ -39,14 +39,16 @@ namespace UnityEngine.Events
             {
                 if (call.Target == null) continue;
                 object[] callArgs = call.Argument != null ? new[] { call.Argument } : args;
+                // A method that takes nothing is called without the event's value, as the editor's void calls are.
                 MethodInfo m = call.Target.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                    .FirstOrDefault(x => x.Name == call.Method && x.GetParameters().Length == callArgs.Length);
+                    .Where(x => x.Name == call.Method && (x.GetParameters().Length == callArgs.Length || x.GetParameters().Length == 0))
+                    .OrderByDescending(x => x.GetParameters().Length).FirstOrDefault();
                 if (m == null)
                 {
                     Debug.LogError("Persistent call " + call.Method + " not found on " + call.Target.name);
                     continue;
                 }
-                try { m.Invoke(call.Target, callArgs); }
+                try { m.Invoke(call.Target, m.GetParameters().Length == 0 ? new object[0] : callArgs); }
                 catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
             }
         }
@@ -78,6 +80,22 @@ namespace UnityEngine.Events
             }
         }
     }
+
+    [Serializable]
+    public class UnityEvent<T0> : UnityEventBase
+    {
+        [NonSerialized] readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
+        public void AddListener(UnityAction<T0> call) { listeners.Add(call); }
+        public void Invoke(T0 arg0)
+        {
+            InvokePersistent(new object[] { arg0 });
+            foreach (UnityAction<T0> a in listeners.ToArray())
+            {
+                try { a(arg0); }
+                catch (Exception e) { Debug.LogException(e); }
+            }
+        }
+    }
 }
 
 namespace UnityEngine.EventSystems
@@ -87,11 +105,17 @@ namespace UnityEngine.EventSystems
         public List<GameObject> hovered = new List<GameObject>();
         public Vector2 position;
     }
-    /// <summary>Answers whether a pointer rests on a UI element, as the host says.</summary>
+    /// <summary>Answers whether a pointer rests on a UI element: an active graphic taking raycasts whose screen rectangle holds it.</summary>
     public class EventSystem
     {
         public static EventSystem current { get; } = new EventSystem();
-        public bool IsPointerOverGameObject(int pointerId) { return StandIn.Engine.TouchOverUi; }
+        public bool IsPointerOverGameObject(int pointerId)
+        {
+            if (!Input.Touches.Exists(t => t.fingerId == pointerId)) return false;
+            Vector2 point = Input.Touches.Find(t => t.fingerId == pointerId).position;
+            return Runtime.LiveObjects().Where(g => g.activeInHierarchy && g.transform is RectTransform)
+                .Any(g => g.GetComponents<UI.Graphic>().Any(c => c.enabled && c.raycastTarget) && ((RectTransform)g.transform).ScreenRect().Contains(point));
+        }
     }
     public interface IEventSystemHandler { }
     public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
@@ -114,6 +138,7 @@ namespace UnityEngine.UI
     public class Graphic : Behaviour
     {
         public Color color = Color.white;
+        public bool raycastTarget = true;
     }
 
     public class Text : Graphic
@@ -162,8 +187,21 @@ namespace UnityEngine.UI
     {
         public float minValue;
         public float maxValue = 1f;
+        [Serializable] public class SliderEvent : Events.UnityEvent<float> { }
+        public SliderEvent onValueChanged = new SliderEvent();
         [SerializeField] float m_Value;
-        public float value { get { return m_Value; } set { m_Value = Mathf.Clamp(value, minValue, maxValue); } }
+        /// <summary>A new value calls what is wired to the slider's change.</summary>
+        public float value
+        {
+            get { return m_Value; }
+            set
+            {
+                float v = Mathf.Clamp(value, minValue, maxValue);
+                if (v == m_Value) return;
+                m_Value = v;
+                onValueChanged.Invoke(v);
+            }
+        }
     }
 
     public class Scrollbar : Selectable
