@@ -28,6 +28,7 @@ public class PlayerControl : MonoBehaviour
 		EventManager.OnRevive += Allow;
 		EventManager.OnKnockout += Forbid;
 		EventManager.OnRestart += Forbid;
+		EventManager.OnVsResult += OnVsResult;
 	}
 
 	private void OnDisable()
@@ -36,10 +37,15 @@ public class PlayerControl : MonoBehaviour
 		EventManager.OnRevive -= Allow;
 		EventManager.OnKnockout -= Forbid;
 		EventManager.OnRestart -= Forbid;
+		EventManager.OnVsResult -= OnVsResult;
 	}
 
 	private void Allow() { Allowed = true; }
 	private void Forbid() { Allowed = false; }
+	/// <summary>
+	/// The match's result ends the run, also when the opponent left while both ran.
+	/// </summary>
+	private void OnVsResult(VsResultEventArgs e) { Allowed = false; }
 
 	private void Update()
 	{

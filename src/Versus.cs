@@ -34,6 +34,7 @@ public class Versus : Photon.PunBehaviour
 	public static int CurrPot { get; private set; }
 
 	private readonly List<VsResult> Results = new List<VsResult>();
+	private MatchedMenu Card;
 
 	private void Awake()
 	{
@@ -136,7 +137,8 @@ public class Versus : Photon.PunBehaviour
 	{
 		CurrPot = CurrAnte * 2;
 		Results.Clear();
-		Instantiate(PfbMatchedMenu).AnimateAnte();
+		Card = Instantiate(PfbMatchedMenu);
+		Card.AnimateAnte();
 	}
 	#endregion
 
@@ -191,12 +193,18 @@ public class Versus : Photon.PunBehaviour
 	}
 
 	/// <summary>
-	/// The opponent leaving before the result.
+	/// The opponent leaving before the result; before the match starts, no match is played: the
+	/// room is left and the matched card goes, back to the main menu.
 	/// </summary>
 	public override void OnPhotonPlayerDisconnected(PhotonPlayer otherPlayer)
 	{
 		if (Active)
 			End(VsResult.DisconId);
+		else
+		{
+			PhotonNetwork.LeaveRoom();
+			Destroy(Card.gameObject);
+		}
 	}
 
 	private void End(int winnerId)
