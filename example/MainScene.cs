@@ -39,7 +39,7 @@ namespace Example
             GameObject ko = Camera("KnockoutCamera", "KnockoutCamera", false);
             ko.Add<CaptureAnim>("Count", 20);
             ko.Add<KnockoutCamera>();
-            Camera("FoeCamera", null, false).Add<FoeCamera>().GetComponent<Camera>().depth = 1f;
+            Camera("FoeCamera", null, false).Add<FoeCamera>();
 
             Object.Instantiate(World.Player(), new Vector3(-3f, 0f, 0f), Quaternion.identity);
             GameObject scenery = Go("MenuScenery");

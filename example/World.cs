@@ -33,8 +33,7 @@ namespace Example
         {
             foreach (ChunkRsc c in new[] { ChunkRsc.Flat, ChunkRsc.Hurdles, ChunkRsc.Bounce, ChunkRsc.Party, ChunkRsc.ChallengeStart, ChunkRsc.ChallengeGoal })
                 Resource(ResourceNames.Get(c), () => Chunk(c));
-            Resource("Obstacles/Crate", () => Obstacle(ObstacleRsc.Crate, false));
-            Resource("Obstacles/Wall", () => Obstacle(ObstacleRsc.Wall, true));
+            Resource("Obstacles/Crate", () => Obstacle(ObstacleRsc.Crate));
             foreach (PickupRsc p in new[] { PickupRsc.Coin, PickupRsc.MegaCoin, PickupRsc.Shield })
             {
                 Resource(ResourceNames.Get(p), () => Pickup(p));
@@ -147,7 +146,7 @@ namespace Example
                         Trig<PlayerTrigger>(t, "Uneasy", 15f).Set("PlrAction", PlayerAction.IdleUneasy);
                         Spawn<SpawnPickup>(t, "SPShield", 16f, 0.5f, 0.1f, PickupRsc.Shield, 0, 1, SpawnAmt.Random_High);
                         Trig<JumpTrigger>(t, "Jump", 20.6f);
-                        Spawn<SpawnObstacle>(t, "SPWall", 22f, 0f, 0f, ObstacleRsc.Wall, 1, 1);
+                        Spawn<SpawnObstacle>(t, "SPCrate", 22f, 0f, 0f, ObstacleRsc.Crate, 1, 1);
                         break;
                     case ChunkRsc.Hurdles:
                         Trig<JumpTrigger>(t, "Jump", 14.5f);
@@ -185,13 +184,13 @@ namespace Example
             }, ui: false);
         }
 
-        static GameObject Obstacle(ObstacleRsc rsc, bool foe)
+        static GameObject Obstacle(ObstacleRsc rsc)
         {
             return Prefab(rsc.ToString(), go =>
             {
                 go.layer = (int)LayerIds.Obstacle;
-                go.Add<BoxCollider>("center", new Vector3(0f, foe ? 0.75f : 0.5f, 0f), "size", foe ? new Vector3(0.5f, 1.5f, 6f) : Vector3.one);
-                go.Add<Obstacle>("Rsc", rsc, "Foe", foe);
+                go.Add<BoxCollider>("center", new Vector3(0f, 0.5f, 0f), "size", Vector3.one);
+                go.Add<Obstacle>("Rsc", rsc);
             }, ui: false);
         }
 

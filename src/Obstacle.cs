@@ -2,16 +2,13 @@ using UnityEngine;
 
 /// <summary>
 /// A pooled obstacle: it knocks out the player it hits, unless the player holds a shield, which is
-/// spent instead while the obstacle clears the way. A foe is shown by the foe camera while it is out.
+/// spent instead while the obstacle clears the way.
 /// </summary>
 [RequireComponent(typeof(Collider))]
 public class Obstacle : MonoBehaviour
 {
 	[SerializeField] private ObstacleRsc Rsc;
 	[SerializeField] private float Impulse = 150f;
-	[SerializeField] private bool Foe;
-
-	private bool FoeShown;
 
 	private void OnCollisionEnter(Collision c)
 	{
@@ -45,22 +42,5 @@ public class Obstacle : MonoBehaviour
 		transform.position = pos;
 		transform.rotation = rot;
 		gameObject.SetActive(true);
-		if (Foe)
-		{
-			FoeShown = true;
-			EventManager.FireFoe(new FoeEventArgs(true));
-		}
-	}
-
-	/// <summary>
-	/// A foe going back to its pool, or away with its chunk, is no longer shown.
-	/// </summary>
-	private void OnDisable()
-	{
-		if (FoeShown)
-		{
-			FoeShown = false;
-			EventManager.FireFoe(new FoeEventArgs(false));
-		}
 	}
 }
