@@ -13,6 +13,11 @@ public static partial class Challenge
     private const string KeyLevel = "ffc36000";
     private const string AchMilestone = "CHALLENGE_ACHIEVEMENT_ID";
 
+    /// <summary>
+    /// Whether this run has reached the challenge's end.
+    /// </summary>
+    public static bool Ended { get; private set; }
+
     static Challenge()
     {
         Levels = new[]
@@ -61,6 +66,7 @@ public static partial class Challenge
     private static void ResetChunk()
     {
         ChunkId = ChunkInit;
+        Ended = false;
     }
 
     /// <summary>
@@ -120,6 +126,7 @@ public static partial class Challenge
     /// </summary>
     public static void LevelEnd()
     {
+        Ended = true;
         Player.ForceKnockout(KoReason);
     }
 }

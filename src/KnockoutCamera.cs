@@ -76,11 +76,11 @@ public class KnockoutCamera : GenericCamera
 	{
 		yield return new WaitForSeconds(delay);
 		Wait = null;
-		// In Versus mode the match's result ends the game.
+		// In Versus mode the match's result ends the game; after the challenge's end no revive is offered.
 		if (Versus.Active)
 			yield break;
 		bool canPay = Shields.Total > 0 || AdManager.IsSupported() && AdManager.IsVideoReady(VideoRevive);
-		if (canPay && Revive.Claims < ClaimLimit)
+		if (canPay && Revive.Claims < ClaimLimit && !Challenge.Ended)
 			EventManager.FireReviveOffer();
 		else
 			EventManager.FireGameOver();
