@@ -14,6 +14,11 @@ public static partial class Challenge
     private const string AchMilestone = "CHALLENGE_ACHIEVEMENT_ID";
 
     /// <summary>
+    /// The level table's difficulty of the chunk NextChunk last handed on.
+    /// </summary>
+    public static Diff ChunkDif { get; private set; }
+
+    /// <summary>
     /// Whether this run has reached the challenge's end.
     /// </summary>
     public static bool Ended { get; private set; }
@@ -93,6 +98,7 @@ public static partial class Challenge
         int lvl = LevelId, id = ++ChunkId;
         while (id >= At(lvl).Chunks.Length)
             id -= At(lvl++).Chunks.Length;
+        ChunkDif = At(lvl).Chunks[id].Dif;
         return At(lvl).Chunks[id].Rsc;
     }
 

@@ -1,8 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Difficulty rises with the distance the player has run; draws lean towards the low or high end
-/// of their range, more strongly the harder it gets.
+/// Difficulty rises with the distance the player has run (in Challenge mode, it is the level table's
+/// for the chunk last laid); draws lean towards the low or high end of their range, more strongly
+/// the harder it gets.
 /// </summary>
 public static class Difficulty
 {
@@ -15,6 +16,8 @@ public static class Difficulty
 	{
 		get
 		{
+			if (Settings.Mode == GameMode.Challenge)
+				return Challenge.ChunkDif;
 			GameObject plr = GameObject.FindWithTag("Player");
 			float x = plr == null ? 0f : plr.transform.position.x;
 			return x >= Steps[1] ? Diff.Hard : x >= Steps[0] ? Diff.Medium : Diff.Easy;
