@@ -13,6 +13,16 @@ public static partial class Challenge
     private const string KeyLevel = "ffc36000";
     private const string AchMilestone = "CHALLENGE_ACHIEVEMENT_ID";
 
+    /// <summary>
+    /// The level table's difficulty of the chunk NextChunk last handed on.
+    /// </summary>
+    public static Diff ChunkDif { get; private set; }
+
+    /// <summary>
+    /// Whether this run has reached the challenge's end.
+    /// </summary>
+    public static bool Ended { get; private set; }
+
     static Challenge()
     {
         Levels = new[]
@@ -61,6 +71,7 @@ public static partial class Challenge
     private static void ResetChunk()
     {
         ChunkId = ChunkInit;
+        Ended = false;
     }
 
     /// <summary>
@@ -87,6 +98,7 @@ public static partial class Challenge
         int lvl = LevelId, id = ++ChunkId;
         while (id >= At(lvl).Chunks.Length)
             id -= At(lvl++).Chunks.Length;
+        ChunkDif = At(lvl).Chunks[id].Dif;
         return At(lvl).Chunks[id].Rsc;
     }
 
@@ -120,6 +132,7 @@ public static partial class Challenge
     /// </summary>
     public static void LevelEnd()
     {
+        Ended = true;
         Player.ForceKnockout(KoReason);
     }
 }
