@@ -110,6 +110,13 @@ namespace Example
             return b;
         }
 
+        /// <summary>The button's label shows a localised key.</summary>
+        public static Button LocLabel(Button button, string key)
+        {
+            button.transform.Find("Label").gameObject.Add<LocText>("Key", key, "RightToLeft", true);
+            return button;
+        }
+
         /// <summary>A toggle whose tap flips it and calls the method.</summary>
         public static Toggle Toggle(Transform parent, string name, Object target = null, string method = null)
         {

@@ -182,7 +182,8 @@ namespace Example
                 Animator anim = player.GetComponent<Animator>();
                 var state = anim == null ? Enumerable.Empty<string>() : anim.State;
                 var chunks = Engine.Objects.Where(g => g.GetComponent<Chunk>() != null && g.activeInHierarchy).Select(g => g.name.Replace("(Clone)", ""));
-                Out.WriteLine("player: " + player.transform.position.ToString("F1") + " " + string.Join(" ", state) + "; level: " + string.Join(", ", chunks));
+                var obstacles = Engine.Objects.Where(g => g.GetComponent<Obstacle>() != null && g.activeInHierarchy).Select(g => g.name.Replace("(Clone)", "") + " " + g.transform.position.x.ToString("F1"));
+                Out.WriteLine("player: " + player.transform.position.ToString("F1") + " " + string.Join(" ", state) + "; level: " + string.Join(", ", chunks) + "; obstacles: " + string.Join(", ", obstacles));
             }
             foreach (GameObject root in Engine.Objects.Where(g => g.transform.parent == null && g.activeInHierarchy && g.transform is RectTransform))
                 Print(root, 0);

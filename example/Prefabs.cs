@@ -24,7 +24,8 @@ namespace Example
                 {
                     ModeMenu m = go.Add<ModeMenu>();
                     Closing(go);
-                    foreach (string mode in new[] { "Endless", "Challenge", "Scream", "Versus" }) Button(go.transform, "Btn" + mode, m, "Clk" + mode, label: mode);
+                    foreach (string[] mode in new[] { new[] { "Endless", "ModeEn" }, new[] { "Challenge", "ModeCh" }, new[] { "Scream", "ModeSc" }, new[] { "Versus", "ModeVs" } })
+                        LocLabel(Button(go.transform, "Btn" + mode[0], m, "Clk" + mode[0], label: mode[0]), mode[1]);
                 });
                 case "OptionsMenu": return Prefab(name, OptionsMenu);
                 case "LanguageMenu": return Prefab(name, go =>
@@ -147,7 +148,10 @@ namespace Example
                 "TglNotify", Toggle(go.transform, "TglNoNotifications", Options(go), "ClkNotifications"),
                 "TxtVersion", Text(go.transform, "TxtVersion"));
             foreach (string clk in new[] { "HowToPlay", "Languages", "Stats", "Credits", "Bug", "RestorePurchases", "3dTouch" })
-                Button(go.transform, "Btn" + clk, m, "Clk" + clk, label: clk);
+            {
+                Button b = Button(go.transform, "Btn" + clk, m, "Clk" + clk, label: clk);
+                if (clk == "Credits") LocLabel(b, clk);
+            }
             ServicePrefabs.MakeRecord(Ui("RecordMenu", go.transform));
             Closing(go);
         }
@@ -194,7 +198,7 @@ namespace Example
             score.Add<LayoutElement>();
             Text high = Text(top.transform, "TxtHighScore");
             high.gameObject.Add<LayoutElement>();
-            score.Add<Score>("TxtHighScore", high, "LocHighScore", high.gameObject.Add<LocText>("Key", "HighScore"),
+            score.Add<Score>("TxtHighScore", high, "LocHighScore", high.gameObject.Add<LocText>("Key", "HighScore", "RightToLeft", true),
                 "PfbScore3d", this["Score3d"].GetComponent<Score3d>(), "TopLeftTween", twnTop);
             GameObject versus = Ui("PnlVersus", go.transform);
             Text(versus.transform, "TxtOpponent").gameObject.Add<ScoreOpponent>();
@@ -253,7 +257,7 @@ namespace Example
             GameObject compete = Ui("Compete", go.transform);
             ServicePrefabs.MakeCompete(compete);
             compete.SetActive(false);
-            Button(go.transform, "Share", null, null, label: "share your knockout").gameObject.SetActive(false);
+            LocLabel(Button(go.transform, "Share", null, null, label: "share your knockout"), "ShareHint").gameObject.SetActive(false);
         }
 
         /// <summary>A panel that stays hidden until its tweens bring it in.</summary>

@@ -16,7 +16,7 @@ namespace Example
             var prefabs = new Prefabs();
             Engine.RegisterScene(Logos, BuildLogos);
             Engine.RegisterScene(Main, () => MainScene.Build(prefabs));
-            Engine.RegisterScene(ServicesScene.Name, ServicesScene.Build);
+            Engine.RegisterScene(ServicesScene.Name, () => ServicesScene.Build(prefabs));
             Engine.RegisterScene(DemoScene.Name, DemoScene.Build);
         }
 
@@ -34,7 +34,7 @@ namespace Example
             GameObject canvas = Build.Ui("LogosCanvas");
             GameObject loading = Build.Go("Loading");
             LoadingMenu mnuLoading = loading.Add<LoadingMenu>("LoadLevel", Main);
-            GameObject txtLoading = Build.Text(canvas.transform, "TxtLoading", "loading").gameObject;
+            GameObject txtLoading = Build.Loc(canvas.transform, "TxtLoading", "Loading").gameObject;
             canvas.Add<LogosMenu>(
                 "MnuLoading", mnuLoading,
                 "PfbLogo", logo,

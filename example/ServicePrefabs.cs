@@ -58,7 +58,7 @@ namespace Example
         {
             Build.Text(go.transform, "TxtTitle", "Compete");
             Text txt = Build.Text(go.transform, "TxtCompetitors");
-            go.Add<CompeteMenu>("LocCompetitors", txt.gameObject.Add<LocText>("Key", "Competitors"), "TxtCompetitors", txt);
+            go.Add<CompeteMenu>("LocCompetitors", txt.gameObject.Add<LocText>("Key", "Competitors", "RightToLeft", true), "TxtCompetitors", txt);
         }
     }
 }

@@ -12,7 +12,7 @@ namespace Example
     {
         public const string Name = "Services";
 
-        public static void Build()
+        public static void Build(Prefabs prefabs)
         {
             // Entered alone, before the game's start-up has loaded the audio bank the buttons use.
             if (AudioBank.Get == null) AudioBank.Init();
@@ -24,7 +24,7 @@ namespace Example
             Button lead = Example.Build.Button(over.transform, "BtnLeaderboards", menu, "ClkLeaderboards", label: "Leaderboards");
             Button share = Example.Build.Button(over.transform, "BtnShare", menu, "ClkShare", label: "Share");
             menu.Set("PnlMiddle", Example.Build.Ui("PnlMiddle", over.transform),
-                "PfbIncentive", Example.Build.Prefab("Incentive", go => { }),
+                "PfbIncentive", prefabs["Incentive"],
                 "BtnAchievements", ach, "BtnLeaderboards", lead,
                 "ImgAchievements", ach.GetComponent<Image>(), "ImgLeaderboards", lead.GetComponent<Image>(),
                 "SprAchievementsAos", Example.Build.Sprite("AchievementsAos"), "SprLeaderboardsAos", Example.Build.Sprite("LeaderboardsAos"),

@@ -124,11 +124,11 @@ namespace Example
             return Array.ConvertAll(xs, x => Go("Vfx", parent).At(x, 2f).transform);
         }
 
-        static void Spawn<T>(Transform parent, string name, float x, float y, float width, object rsc, int min, int max, SpawnAmt amt = SpawnAmt.Random_Low) where T : SpawnPoint
+        static T Spawn<T>(Transform parent, string name, float x, float y, float width, object rsc, int min, int max, SpawnAmt amt = SpawnAmt.Random_Low) where T : SpawnPoint
         {
             GameObject go = Go(name, parent).At(x, y);
             if (width > 0f) go.Add<BoxCollider>("size", new Vector3(width, 0f, 0f));
-            go.Add<T>("Rsc", rsc, "ActivateOnLoad", true, "NumMin", min, "NumMax", max, "NumMethod", amt, "EvenSpacing", new Bool3(true, false, false));
+            return go.Add<T>("Rsc", rsc, "ActivateOnLoad", true, "NumMin", min, "NumMax", max, "NumMethod", amt, "EvenSpacing", new Bool3(true, false, false));
         }
 
         /// <summary>
@@ -156,7 +156,8 @@ namespace Example
                         break;
                     case ChunkRsc.Hurdles:
                         Trig<JumpTrigger>(t, "Jump", 14.5f);
-                        Spawn<SpawnObstacle>(t, "SPCrate", 16f, 0f, 0f, ObstacleRsc.Crate, 1, 1);
+                        // This crate comes back a few seconds after a shield clears it.
+                        Spawn<SpawnObstacle>(t, "SPCrate", 16f, 0f, 0f, ObstacleRsc.Crate, 1, 1).Set("RespawnMin", 5f, "RespawnMax", 8f);
                         Spawn<SpawnPickup>(t, "SPMegaCoin", 16f, 2.2f, 0f, PickupRsc.MegaCoin, 1, 1);
                         break;
                     case ChunkRsc.Bounce:

@@ -142,7 +142,7 @@ public class FeedbackMenu : BackMenu
                 }
                 CurrUserReport = null;
                 IsSubmitting = false;
-                EventManager.FireWait(new WaitEventArgs(false, WaitId, KeyDone, 1f));
+                EventManager.FireWait(new WaitEventArgs(false, WaitId, success ? KeyDone : null, 1f));
                 Deactivate();
             });
         }
