@@ -33,8 +33,7 @@ namespace Example
             Permissions(ui);
 
             // The local time server stands in for the public ones; the demo asks it over TCP (daytime).
-            TimeServer.Server.Start();
-            ServerTime.ServerAddrTcp = TimeServer.Server.Address;
+            if (TimeServer.Server.Start()) ServerTime.ServerAddrTcp = TimeServer.Server.Address;
             B.Go("ServerTime").Add<ServerTimeDemo>("UseTcp", true);
         }
 

@@ -99,6 +99,110 @@ namespace Tests
         }
 
         [Fact]
+        public void TheHowToPlayMessageCoversTheHeldFingerUntilClosedThenComesNoMoreInThatMode()
+        {
+            using (var first = new Play())
+            {
+                first.ToMain().Do("touch down", "wait 4");
+                string screen = first.Screen();
+                Assert.Contains("ModalMsgMenu", screen);
+                Assert.Contains("Tutorial(Clone)", screen);
+                Assert.Equal(-3f, Play.Player.position.x, 1);
+                first.Do("call ModalMsgMenu.Deactivate", "wait 2");
+                Assert.DoesNotContain("Tutorial(Clone)", first.Screen());
+                Assert.True(Play.Player.position.x > -1f);
+                Engine.Reset();
+                using (var again = new Play(dataDir: first.DataDir))
+                {
+                    again.ToMain().Do("touch down", "wait 4");
+                    Assert.DoesNotContain("ModalMsgMenu", again.Screen());
+                    Assert.True(Play.Player.position.x > -1f);
+                }
+            }
+        }
+
+        [Fact]
+        public void OptionsSetDetailMuteAndNotificationsAndAllAreKept()
+        {
+            using (var first = new Play())
+            {
+                first.ToMain();
+                var music = Play.Music;
+                EventManager.FireOptions();
+                first.Do("wait 0.5", "call OptionsMenu.ClkHighDetail", "call OptionsMenu.ClkMuteMusic", "call OptionsMenu.ClkMuteSfx", "call OptionsMenu.ClkNotifications");
+                Assert.DoesNotContain("(bloom)", first.Screen());
+                Assert.Equal(0f, music.volume);
+                Assert.True(AudioWrap.MuteSfx);
+                Engine.Reset();
+                using (var again = new Play(dataDir: first.DataDir))
+                {
+                    again.ToMain();
+                    Assert.DoesNotContain("(bloom)", again.Screen());
+                    Assert.False(Play.Music.isPlaying);
+                    EventManager.FireOptions();
+                    string screen = again.Do("wait 0.5").Screen();
+                    foreach (string toggle in new[] { "TglLowDetail", "TglMuteMusic", "TglMuteSfx", "TglNoNotifications" })
+                        Assert.Contains(toggle + ": [button] [x]", screen);
+                    Assert.False(Settings.GetNotify());
+                }
+            }
+        }
+
+        [Fact]
+        public void ALanguageButtonShapesTheTextsOnScreenAndClosesItsMenu()
+        {
+            using (var play = new Play())
+            {
+                play.ToMain();
+                EventManager.FireOptions();
+                play.Do("wait 0.5", "call OptionsMenu.ClkLanguages", "wait 0.5", "tap arSA", "wait 1", "call MainMenu.ClkMode", "wait 0.5");
+                Assert.Null(Engine.Find<LanguageMenu>());
+                string screen = play.Screen();
+                Assert.DoesNotContain("Touch and hold to play", screen);
+                foreach (string text in new[] { "TxtTap", "TxtMode", "BtnCredits", "BtnEndless" })
+                {
+                    string line = screen.Split('\n').SkipWhile(l => !l.TrimStart().StartsWith(text + ":")).Skip(text.StartsWith("Btn") ? 1 : 0).First();
+                    Assert.Contains(line, l => l >= '\uFE70' && l <= '\uFEFF');
+                }
+            }
+        }
+
+        [Fact]
+        public void APromoRowOpensItsLinkAndPaysOnceWhenTheAppWasLeft()
+        {
+            using (var play = new Play())
+            {
+                play.ToMain().Do("call MainMenu.ClkPromo", "wait 0.5", "call PromoItemMenu.Activate", "wait 1");
+                Assert.Contains("[url] opened https://promo.example/web/item0", play.Log.ToString());
+                Assert.Equal(0, Coins.Total);
+                play.Do("call PromoMenu.Deactivate", "wait 0.5", "call MainMenu.ClkPromo", "wait 0.5", "call PromoItemMenu.Activate", "pause on", "pause off", "wait 3");
+                Assert.Equal(50, Coins.Total);
+                Assert.Contains("TxtPromo: \"1\"", play.Do("call PromoMenu.Deactivate", "wait 0.5").Screen());
+                play.Do("call MainMenu.ClkPromo", "wait 0.5", "call PromoItemMenu.Activate", "pause on", "pause off", "wait 3");
+                Assert.Equal(50, Coins.Total);
+            }
+        }
+
+        [Fact]
+        public void TheThresholdSliderSetsTheRunPressure()
+        {
+            using (var play = new Play())
+            {
+                try
+                {
+                    // A firm press on the buttons along the foot of the screen tells the pressure's range and starts no run.
+                    play.ToMain().Do("touch down 10 10 3", "wait 0.5");
+                    EventManager.Fire3dTouch();
+                    play.Do("wait 0.5", "set Debug3dTouchMenu.SldThreshold 4");
+                    Assert.Equal(4f, PlayerControl.RunPressure);
+                    Assert.Contains("TxtThreshold: \"4\"", play.Screen());
+                    Assert.NotNull(Engine.Find<MainMenu>());
+                }
+                finally { PlayerControl.RunPressure = 1f; }
+            }
+        }
+
+        [Fact]
         public void WaitOverlayClosesOnItsOwnIdAfterTheDelay()
         {
             using (var play = new Play())

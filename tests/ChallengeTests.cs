@@ -91,7 +91,7 @@ namespace Tests
             }
         }
 
-        /// <summary>On the last level the start volume ends the run instead of starting the level.</summary>
+        /// <summary>On the last level the start volume ends the run instead of starting the level, with no revive offered.</summary>
         [Fact]
         public void TheLastLevelsStartEndsTheRun()
         {
@@ -105,12 +105,15 @@ namespace Tests
                     Challenge.Init();
                     while (Challenge.LevelId < Challenge.Levels.Length - 1)
                         Challenge.LevelCompleted();
+                    Shields.Add(1);
                     ToChallenge(play);
                     Assert.True(play.Until(() => reason != null, 15f), play.Log.ToString());
                     Assert.Equal("ChallengeEnd", reason);
                     Assert.Empty(Cards());
                     Assert.Contains("KnockoutMenu", play.Do("wait 1").Screen());
                     Assert.Equal(Challenge.Levels.Length, Challenge.GetProgress());
+                    Assert.Contains("GameOverMenu", play.Do("wait 3").Screen());
+                    Assert.Null(Engine.Find<ReviveMenu>());
                 }
             }
             finally

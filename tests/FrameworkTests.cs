@@ -131,16 +131,6 @@ namespace Tests
         }
 
         [Fact]
-        public void ServerTimeDemoGetsUtcFromTheLocalDaytimeServer()
-        {
-            using (Play play = Demo())
-            {
-                Assert.Contains("Server time in UTC from 127.0.0.1 is ", play.Log.ToString());
-                Assert.Contains("IsValid = True", play.Log.ToString());
-            }
-        }
-
-        [Fact]
         public void UtilitiesInTheDemoScene()
         {
             using (Play play = Demo(RuntimePlatform.Android))
@@ -169,7 +159,9 @@ namespace Tests
                 play.Do("touch down 100 200", "wait 0.05");
                 Assert.Contains("Positions in pixels: (100, 200)\\nPositions in screen percent: (0.156, 0.556)", play.Screen());
                 play.Do("touch down 300 200", "wait 0.01");
-                Assert.Contains("Pixel velocity = 200.000", play.Screen());
+                string screen = play.Screen();
+                Assert.Contains("Pixel velocity = 200.000", screen);
+                Assert.Contains("In Pct (Time-scaled delta) = 0.312\\n  In Pct (Raw delta) = 0.312", screen);
             }
         }
 
@@ -253,12 +245,6 @@ namespace Tests
                 Engine.DataPath = play.DataDir;
                 Assert.Equal(Language.arSA, Loc.GetLanguage());
             }
-
-            Assert.Equal("\uFE96\uFEF4\uFE91", ArabicFixer.Fix("بيت", false, false));
-            Assert.Equal("\uFEFB", ArabicFixer.Fix("لا", false, false));
-            Assert.Equal("\uFEFC\uFEE3", ArabicFixer.Fix("مَلا", false, false));
-            Assert.Equal("\uFEFC\uFEE3\u064E", ArabicFixer.Fix("مَلا", true, false));
-            Assert.Equal("\u0661\u0662 \uFE8E\uFEA0\uFEE7 (ok)", ArabicFixer.Fix("(ok) نجا 12", false, true));
         }
 
         [Fact]

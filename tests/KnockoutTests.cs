@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using Crystal;
 using StandIn;
@@ -47,6 +48,26 @@ namespace Tests
                 play.Do("wait 3.5");
                 Assert.Null(Engine.Find<ReviveMenu>());
                 Assert.NotNull(Engine.Find<GameOverMenu>());
+            }
+        }
+
+        [Fact]
+        public void AReviveClearsRespawningObstaclesWhichComeBackAfterTheirTime()
+        {
+            using (var play = new Play())
+            {
+                play.StartRun();
+                GameObject chunk = UnityEngine.Object.Instantiate(Resources.Load<GameObject>(ResourceNames.Get(ChunkRsc.Hurdles)), new Vector3(300f, 0f, 0f), Quaternion.identity);
+                var spawner = chunk.GetComponentInChildren<SpawnObstacle>();
+                int Out() { return spawner.ObjPool.GetAll().Count(g => g.activeSelf); }
+                play.Do("wait 9");
+                Assert.True(Out() > 1, "the crate comes back after its time");
+                Shields.Add(1);
+                Player.ForceKnockout("test");
+                play.Do("wait 3.5", "call ReviveMenu.PayShield", "wait 0.5");
+                Assert.Equal(0, Out());
+                play.Do("wait 8");
+                Assert.Equal(1, Out());
             }
         }
 

@@ -63,6 +63,7 @@ namespace Tests
         }
 
         public static Transform Player { get { return GameObject.FindWithTag("Player").transform; } }
+        public static AudioSource Music { get { return System.Linq.Enumerable.First(Engine.Objects, g => g.name == "Music").GetComponent<AudioSource>(); } }
 
         /// <summary>An object with a trigger box where the player stands, and a component of its own.</summary>
         public static T AtPlayer<T>(Vector3 offset, bool trigger = true) where T : Component

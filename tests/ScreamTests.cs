@@ -44,10 +44,10 @@ namespace Tests
                 Assert.Contains("Volume=0.2", play.Screen());
 
                 // The slider doubles the sensitivity: the slow level now runs normally.
-                play.Do("set GameMenu.SldScream 2", "call GameMenu.ClkScream");
+                play.Do("set GameMenu.SldScream 2");
                 Assert.InRange(Metres(play, "0.03"), normal * 0.9f, normal * 1.1f);
                 Assert.Contains("Sensitivity=2", play.Screen());
-                play.Do("set GameMenu.SldScream 1", "call GameMenu.ClkScream", "pause on");
+                play.Do("set GameMenu.SldScream 1", "pause on");
             }
         }
 
@@ -97,15 +97,15 @@ namespace Tests
         }
 
         [Fact]
-        public void DemoListsAButtonPerPermissionThatAsksForIt()
+        public void DemoListsAButtonPerPermission()
         {
             using (var play = new Play(RuntimePlatform.Android))
             {
-                play.Do("scene Demo", "wait 1", "permit deny", "tap RECORD_AUDIO");
-                Assert.Contains("BtnPermission(Clone)", play.Screen());
-                Assert.Contains("[log] PermissionPlease: RECORD_AUDIO denied", play.Log.ToString());
+                play.Do("scene Demo", "wait 1");
+                string screen = play.Screen();
+                foreach (var permission in System.Enum.GetValues<PermissionPlease.AndroidPermission>())
+                    Assert.Contains("BtnPermission(Clone): [button]\n    Label: \"" + permission + "\"", screen);
             }
-            PermissionPlease.Answer = true;
         }
     }
 }

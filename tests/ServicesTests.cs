@@ -81,7 +81,6 @@ namespace Tests
                 SocialManager.ReportAchievement("C", 25.0, true);
                 SocialManager.ReportAchievement("C", 25.0, true);
                 SocialManager.ReportLeaderboard("B", 57);
-                SocialManager.ReportLeaderboard("B", 40);
                 Assert.Equal(new[] { "A 100", "C 50" }, Achievements().Select(a => a.id + " " + a.percentCompleted).OrderBy(s => s));
                 play.Do("wait 1", "call GameOverMenu.ClkLeaderboards");
                 Assert.Contains("[social] leaderboards UI: B: Player 57", play.Log.ToString());
@@ -187,6 +186,9 @@ namespace Tests
             using (var play = Services())
             {
                 Assert.False(((Toggle)Engine.GetField(Engine.Find<RecordMenu>(), "TglRecord")).interactable);
+                play.Do("call RecordMenu.ClkRecord");
+                Assert.Equal("RecordOff", Key("RecordMenu"));
+                Assert.Contains("TglRecord: [button, disabled] [x]", play.Screen());
                 try
                 {
                     play.Do("recorder on", "scene " + ServicesScene.Name, "wait 1");

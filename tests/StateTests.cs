@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Crystal;
 using Example;
 using Notifications;
@@ -125,6 +126,11 @@ namespace Tests
                     }
                     Assert.True(low < high);
                 }
+                // In Challenge mode the level table gives the difficulty of each chunk handed on, wherever the player is.
+                play.Do("call MainMenu.ClkMode", "wait 0.5", "call ModeMenu.ClkChallenge", "wait 0.5");
+                Challenge.Init();
+                var table = Challenge.Levels.SelectMany(l => l.Chunks).ToArray();
+                Assert.Equal(table.Select(c => c.Dif), table.Select(_ => { Challenge.NextChunk(); return Difficulty.Curr; }));
             }
         }
     }

@@ -7,11 +7,17 @@ namespace Tests
     /// <summary>Versus mode against the remote player the host acts for.</summary>
     public class VersusTests
     {
-        /// <summary>From the main menu to the match's start at a stake, Bob joining and making his puppet.</summary>
-        static void ToMatch(Play play, int stake)
+        /// <summary>From the main menu to the matched card at a stake, Bob joining.</summary>
+        static void ToCard(Play play, int stake)
         {
             play.Do("call MainMenu.ClkMode", "wait 1", "call ModeMenu.ClkVersus", "wait 1", "touch down", "wait 0.1", "touch up", "wait 1",
                 "call AnteMenu.BtnAnte " + stake, "wait 1", "remote join Bob");
+        }
+
+        /// <summary>From the main menu to the match's start at a stake, Bob joining and making his puppet.</summary>
+        static void ToMatch(Play play, int stake)
+        {
+            ToCard(play, stake);
             Assert.True(play.Until(() => Versus.Active, 6f), play.Log.ToString());
             play.Do("remote spawn PlayerNet 0 false", "wait 1");
         }
@@ -93,11 +99,31 @@ namespace Tests
                 play.Do("remote leave", "call GameOverMenu.ClkRestart", "wait 2");
                 Assert.False(Versus.Active);
                 ToMatch(play, 0);
-                play.Do("remote leave", "wait 1");
+                play.Do("touch down", "wait 3", "remote leave", "wait 1");
                 Assert.Contains("TxtResult: \"You lose\"", play.Screen());
                 Assert.Null(GameObject.FindWithTag("PlrNetRemote"));
-                Assert.Equal(Versus.Antes[0], Coins.Total);
+                float x = Play.Player.position.x;
+                string after = play.Do("wait 8").Screen();
+                Assert.Contains("GameOverMenu", after);
+                Assert.DoesNotContain("KnockoutMenu", after);
+                Assert.Equal(x, Play.Player.position.x, 1);
                 Assert.Equal(0, Stats.TotalVsWin);
+            }
+        }
+
+        [Fact]
+        public void LeavingOnTheMatchedCardEndsTheVersusWithoutAMatch()
+        {
+            using (var play = new Play())
+            {
+                play.ToMain();
+                Coins.Add(Versus.Antes[0]);
+                ToCard(play, 0);
+                Assert.True(play.Until(() => Engine.Find<MatchedMenu>() != null, 3f), play.Log.ToString());
+                play.Do("remote leave", "wait 6");
+                Assert.False(Versus.Active);
+                Assert.Equal(Versus.Antes[0], Coins.Total);
+                Assert.Contains("menus: MainMenu", play.Screen());
             }
         }
     }

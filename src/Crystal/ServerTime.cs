@@ -185,7 +185,7 @@ public static class ServerTime
 				// Sets leap indicator 0, version 3 and mode 3 (client) in the first byte.
 				ntpData[0] = 0x1B;
 
-				IPAddress[] addresses = Dns.GetHostEntry(serverAddr).AddressList;
+				IPAddress[] addresses = Dns.GetHostAddresses(serverAddr);
 				// Only the first resolved address is tried; port 123 is NTP.
 				IPEndPoint ipEndPoint = new IPEndPoint(addresses[0], 123);
 

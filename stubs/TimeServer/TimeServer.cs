@@ -1,5 +1,6 @@
 // Replacement for the public time servers ServerTime asks: an NTP server (UDP port 123) and a
-// daytime server in the NIST format (TCP port 13), on loopback only, answering with this machine's clock.
+// daytime server in the NIST format (TCP port 13), on a loopback address of its own that is free (127.13.0.x),
+// answering with this machine's clock.
 using System;
 using System.Globalization;
 using System.Net;
@@ -15,25 +16,40 @@ namespace TimeServer
         static UdpClient Udp;
         static TcpListener Tcp;
 
-        /// <summary>The address the servers answer on.</summary>
-        public static readonly string Address = IPAddress.Loopback.ToString();
+        /// <summary>The address the servers answer on, once started.</summary>
+        public static string Address { get; private set; }
 
-        /// <summary>Starts both servers for the rest of the process, once; false if a port cannot be had.</summary>
+        /// <summary>
+        /// Starts both servers for the rest of the process, once, on the first loopback address whose
+        /// ports are free, so that another program holding them elsewhere is no hindrance; false if
+        /// none can be had.
+        /// </summary>
         public static bool Start()
         {
             lock (typeof(Server))
             {
                 if (Udp != null) return true;
-                try
+                string error = null;
+                for (int host = 1; host < 255 && Udp == null; host++)
                 {
-                    Tcp = new TcpListener(IPAddress.Loopback, DaytimePort);
-                    Tcp.Start();
-                    Udp = new UdpClient(new IPEndPoint(IPAddress.Loopback, NtpPort));
+                    var ip = new IPAddress(new byte[] { 127, 13, 0, (byte)host });
+                    try
+                    {
+                        Tcp = new TcpListener(ip, DaytimePort);
+                        Tcp.Start();
+                        Udp = new UdpClient(new IPEndPoint(ip, NtpPort));
+                        Address = ip.ToString();
+                    }
+                    catch (SocketException e)
+                    {
+                        Tcp.Stop();
+                        error = e.Message;
+                        if (e.SocketErrorCode != SocketError.AddressAlreadyInUse) break;
+                    }
                 }
-                catch (SocketException e)
+                if (Udp == null)
                 {
-                    Tcp?.Stop();
-                    Console.Error.WriteLine("time server: " + e.Message);
+                    Console.Error.WriteLine("time server: " + error);
                     return false;
                 }
                 Serve(ServeNtp);
