@@ -28,6 +28,10 @@ namespace Tests
                 screen = play.Screen();
                 Assert.Contains("BtnInfo", screen);
                 Assert.DoesNotContain("BtnPromo", screen);
+                // Its info names the store of the platform: desktops take the iOS link.
+                Assert.Contains("https://store.example/ios/gizmo", play.Do("call MainMenu.ClkInfo", "wait 0.5").Screen());
+                Engine.Platform = RuntimePlatform.Android;
+                Assert.Contains("https://store.example/android/gizmo", play.Do("call ModalMsgMenu.Deactivate", "call MainMenu.ClkInfo", "wait 0.5").Screen());
             }
         }
 
