@@ -34,12 +34,15 @@ namespace Example
             rt.anchorMin = min;
             rt.anchorMax = max;
             rt.sizeDelta = size;
-            rt.pivot = new Vector2(0.5f, min.y);
             return go;
         }
 
         /// <summary>A button's place: a strip along the foot of its parent, clear of the open middle that a touch plays on.</summary>
-        public static GameObject Foot(GameObject go) { return Anchor(go, Vector2.zero, new Vector2(1f, 0f), new Vector2(0f, 40f)); }
+        public static GameObject Foot(GameObject go)
+        {
+            ((RectTransform)go.transform).pivot = Vector2.zero;
+            return Anchor(go, Vector2.zero, new Vector2(1f, 0f), new Vector2(0f, 40f));
+        }
 
         static void Place(GameObject go, Transform parent, string tag, int layer)
         {
