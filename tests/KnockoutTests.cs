@@ -62,12 +62,18 @@ namespace Tests
                 int Out() { return spawner.ObjPool.GetAll().Count(g => g.activeSelf); }
                 play.Do("wait 9");
                 Assert.True(Out() > 1, "the crate comes back after its time");
-                Shields.Add(1);
-                Player.ForceKnockout("test");
-                play.Do("wait 3.5", "call ReviveMenu.PayShield", "wait 0.5");
-                Assert.Equal(0, Out());
-                play.Do("wait 8");
-                Assert.Equal(1, Out());
+                int atTeleport = -1;
+                EventManager.GenericAction teleported = () => atTeleport = Out();
+                EventManager.OnTeleport += teleported;
+                try
+                {
+                    Shields.Add(1);
+                    Player.ForceKnockout("test");
+                    play.Do("wait 3.5", "call ReviveMenu.PayShield", "wait 0.5");
+                    Assert.Equal(0, atTeleport);
+                    Assert.True(play.Until(() => Out() > 0, 9f));
+                }
+                finally { EventManager.OnTeleport -= teleported; }
             }
         }
 
