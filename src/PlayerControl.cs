@@ -16,6 +16,7 @@ public class PlayerControl : MonoBehaviour
 
 	private PlayerMovement Move;
 	private bool Allowed;
+	private bool MatchOver;
 
 	private void Awake()
 	{
@@ -27,7 +28,7 @@ public class PlayerControl : MonoBehaviour
 		EventManager.OnGame += Allow;
 		EventManager.OnRevive += Allow;
 		EventManager.OnKnockout += Forbid;
-		EventManager.OnRestart += Forbid;
+		EventManager.OnRestart += OnRestart;
 		EventManager.OnVsResult += OnVsResult;
 	}
 
@@ -36,16 +37,18 @@ public class PlayerControl : MonoBehaviour
 		EventManager.OnGame -= Allow;
 		EventManager.OnRevive -= Allow;
 		EventManager.OnKnockout -= Forbid;
-		EventManager.OnRestart -= Forbid;
+		EventManager.OnRestart -= OnRestart;
 		EventManager.OnVsResult -= OnVsResult;
 	}
 
-	private void Allow() { Allowed = true; }
+	private void Allow() { Allowed = !MatchOver; }
 	private void Forbid() { Allowed = false; }
+	private void OnRestart() { Forbid(); MatchOver = false; }
 	/// <summary>
-	/// The match's result ends the run, also when the opponent left while both ran.
+	/// The match's result ends the run, also when the opponent left while both ran or before the
+	/// game began.
 	/// </summary>
-	private void OnVsResult(VsResultEventArgs e) { Allowed = false; }
+	private void OnVsResult(VsResultEventArgs e) { Forbid(); MatchOver = true; }
 
 	private void Update()
 	{
