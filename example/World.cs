@@ -156,8 +156,11 @@ namespace Example
                         break;
                     case ChunkRsc.Hurdles:
                         Trig<JumpTrigger>(t, "Jump", 14.5f);
-                        // This crate comes back a few seconds after a shield clears it.
-                        Spawn<SpawnObstacle>(t, "SPCrate", 16f, 0f, 0f, ObstacleRsc.Crate, 1, 1).Set("RespawnMin", 5f, "RespawnMax", 8f);
+                        // This crate is placed again every 30-40 s from when the chunk is laid: a revive
+                        // clears it and a shield knocks it away until then. Laid as the second chunk at a
+                        // run's start, it is reached in about 20 s, so it is passed before a second one
+                        // can join it at its place.
+                        Spawn<SpawnObstacle>(t, "SPCrate", 16f, 0f, 0f, ObstacleRsc.Crate, 1, 1).Set("RespawnMin", 30f, "RespawnMax", 40f);
                         Spawn<SpawnPickup>(t, "SPMegaCoin", 16f, 2.2f, 0f, PickupRsc.MegaCoin, 1, 1);
                         break;
                     case ChunkRsc.Bounce:

@@ -60,8 +60,8 @@ namespace Tests
                 GameObject chunk = UnityEngine.Object.Instantiate(Resources.Load<GameObject>(ResourceNames.Get(ChunkRsc.Hurdles)), new Vector3(300f, 0f, 0f), Quaternion.identity);
                 var spawner = chunk.GetComponentInChildren<SpawnObstacle>();
                 int Out() { return spawner.ObjPool.GetAll().Count(g => g.activeSelf); }
-                play.Do("wait 9");
-                Assert.True(Out() > 1, "the crate comes back after its time");
+                play.Do("touch up", "wait 20");
+                Assert.Equal(1, Out());
                 int atTeleport = -1;
                 EventManager.GenericAction teleported = () => atTeleport = Out();
                 EventManager.OnTeleport += teleported;
@@ -71,7 +71,7 @@ namespace Tests
                     Player.ForceKnockout("test");
                     play.Do("wait 3.5", "call ReviveMenu.PayShield", "wait 0.5");
                     Assert.Equal(0, atTeleport);
-                    Assert.True(play.Until(() => Out() > 0, 9f));
+                    Assert.True(play.Until(() => Out() == 1, 20f), "the crate comes back after its time");
                 }
                 finally { EventManager.OnTeleport -= teleported; }
             }
