@@ -55,9 +55,14 @@ public class IncentiveTimed : MonoBehaviour
 		return !PlayerPrefs.HasKey(key) || CooldownRemaining(GetLastActivation(key), cooldownSec) == 0;
 	}
 
-	private static DateTime GetLastActivation(string key)
+	/// <summary>
+	/// A value that does not read gives DateTime.MinValue, so its cooldown is complete.
+	/// </summary>
+	protected static DateTime GetLastActivation(string key)
 	{
-		return DateTime.Parse(Crypto.DecryptString(PlayerPrefs.GetString(key)), CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind);
+		DateTime time;
+		DateTime.TryParse(Crypto.DecryptString(PlayerPrefs.GetString(key)), CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out time);
+		return time;
 	}
 
 	protected static void SetLastActivation(string key, DateTime time)

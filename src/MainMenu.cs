@@ -28,8 +28,8 @@ public class MainMenu : MonoBehaviour
 
     void Start() {
         SetMode(Settings.Mode);
-        RefreshPromoCount();
         RefreshContextButtons(Avatars.GetActiveDefinition());
+        RefreshPromoCount();
     }
 
     void OnEnable() {
@@ -140,6 +140,7 @@ public class MainMenu : MonoBehaviour
 
     void OnAvatar(AvatarEventArgs e) {
         RefreshContextButtons(e.Definition);
+        RefreshPromoCount();
     }
 
     void OnReward(RewardEventArgs e) {

@@ -153,9 +153,8 @@ public class PlayerRagdoll : MonoBehaviour
 
     public void AddTorque(Vector3 torque)
     {
-        // The angular velocity cap is set to the largest torque component, so a negative-only
-        // torque gives a cap of zero or below.
-        RootRbody.maxAngularVelocity = Mathf.Max(torque.x, torque.y, torque.z);
+        // The angular velocity cap is set to the largest torque component's size, whatever its sign.
+        RootRbody.maxAngularVelocity = Mathf.Max(Mathf.Abs(torque.x), Mathf.Abs(torque.y), Mathf.Abs(torque.z));
         RootRbody.AddTorque(torque, ForceMode.Force);
     }
 

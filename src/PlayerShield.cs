@@ -45,6 +45,7 @@ public class PlayerShield : MonoBehaviour
         if (Shield != null)
         {
             Destroy(Shield);
+            Shield = null;
         }
     }
 

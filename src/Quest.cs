@@ -44,7 +44,7 @@ public class Quest : IncentiveTimed {
 		while (gameObject != null) {
 			// . If quest hasn't expired.
 			if (!IsCooldownComplete(KeyLastActivation, Cooldown)) {
-				int sec = CooldownRemaining(LastActivation, Cooldown);
+				int sec = CooldownRemaining(GetLastActivation(KeyLastActivation), Cooldown);
 				
 				if (sec > 0) { 
 					// With sec 9000 this shows 2 hours, 30 minutes, 0 seconds; Hours drops full

@@ -82,6 +82,7 @@ public class ReviveMenu : BackMenu
 
 	public void PayShield()
 	{
+		if (DoRevive) return;
 		Shields.Subtract(1);
 		AudioWrap.Play(AudCat.Sfx, AudSrc, ClpShield);
 		DoRevive = true;

@@ -54,7 +54,7 @@ public class SignInOut : MonoBehaviour
 		{
 			Destroy(gameObject);
 		}
-		else if(Application.platform == RuntimePlatform.Android)
+		else
 		{
 			// If authenticated, the icon should offer a sign out. And vice versa
 			LocSign.SetKey(SocialManager.IsAuth ? KeySignOut : KeySignIn);
@@ -82,8 +82,7 @@ public class SignInOut : MonoBehaviour
 
 	private IEnumerator WaitToRefresh(float timer)
 	{
-		// The Wait label holds for the whole lock period. Refresh then sets the real key on
-		// Android.
+		// The Wait label holds for the whole lock period. Refresh then sets the real key.
 		LocSign.SetKey(KeyWait);
 
 		yield return new WaitForSeconds(timer);

@@ -114,6 +114,8 @@ namespace Tests
                     Assert.Equal(UnityEngine.Screen.width, Img.Identify(Path.Combine(play.DataDir, f)).Width);
 
                 var anim = Engine.Find<CaptureAnim>();
+                play.Do("call CaptureAnim.SaveToGif", "wait 0.1");
+                Assert.False(anim.IsRendering);
                 play.Do("call CaptureAnim.Activate");
                 Assert.True(play.Until(() => !anim.IsCapturing));
                 play.Do("call CaptureAnim.SaveToGif", "wait 0.1");
@@ -141,6 +143,10 @@ namespace Tests
                 Assert.Contains("Burst", s);
                 Vector3 decal = Obj("Decal(Clone)").transform.position;
                 Assert.Equal(0.101f, decal.y, 3);
+                new GameObject("Wall").At(5f, 2f).AddComponent<BoxCollider>();
+                new GameObject("WallSource").At(0f, 2f).Add<SimpleDecal>("PfbDecal", new GameObject("WallDecal"), "WorldSpace", true, "RayDirection", Vector3.right,
+                    "Mask", (LayerMask)(-1), "RotOffset", 90f, "ActivationType", SimpleDecal.Activation.Scripted).Activate();
+                Assert.Equal(-1f, Obj("WallDecal(Clone)").transform.up.x, 3);
                 play.Do("wait 1");
                 Assert.DoesNotContain("Burst", play.Screen());
                 play.Do("call LoadLevel.LoadAsync", "wait 1");
@@ -262,7 +268,10 @@ namespace Tests
                     Assert.Empty(Util.StringToBytes(bad));
                     Assert.Equal(0, Crypto.DecryptInt32(bad));
                     Assert.Equal(string.Empty, Crypto.DecryptString(bad));
+                    Assert.Equal(8, Crypto.DecryptBitArray(bad, 8).Length);
                 }
+                Assert.Equal(0f, Crypto.DecryptFloat("Ih8C5IjX0M+p1LBLBOgPNA=="));
+                Assert.Equal(8, Crypto.DecryptBitArray("Ih8C5IjX0M+p1LBLBOgPNA==", 8).Length);
                 LogWrap.DbgCrystal = true;
                 Crypto.GenerateKeys();
                 Assert.Matches(@"Key: (\d+, ){31}\d+\nIV: (\d+, ){15}\d+", play.Log.ToString());

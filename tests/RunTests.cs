@@ -124,6 +124,9 @@ namespace Tests
                 Spawn("Obstacles/Crate", Vector3.right * 2f);
                 Assert.True(play.Until(() => Play.Player.GetComponent<PlayerRagdoll>().IsRagdolled, 3f));
                 Assert.NotNull(Engine.Find<KnockoutMenu>());
+                PlayerRagdoll ragdoll = Play.Player.GetComponent<PlayerRagdoll>();
+                ragdoll.AddTorque(new Vector3(-20f, -20f, -20f));
+                Assert.NotEqual(Vector3.zero, ragdoll.GetRagdollRoot().GetComponent<Rigidbody>().angularVelocity);
                 Assert.Equal(1, Stats.TotalKO);
             }
         }

@@ -29,7 +29,7 @@ namespace Tests
         }
 
         [Fact]
-        public void SignInOutSignsInAndOutOnAndroid()
+        public void SignInOutSignsInAndOutOnAndroidAndOffersSignInAgainOnIos()
         {
             using (var play = Services())
             {
@@ -44,6 +44,11 @@ namespace Tests
                 Assert.Equal("SignIn", Key("SignInOut"));
                 play.Do("signin fail", "call SignInOut.ClkSign", "wait 4");
                 Assert.False(SocialManager.IsAuth);
+                Assert.Equal("SignIn", Key("SignInOut"));
+            }
+            using (var play = Services(RuntimePlatform.IPhonePlayer))
+            {
+                play.Do("signin fail", "call SignInOut.ClkSign", "wait 4");
                 Assert.Equal("SignIn", Key("SignInOut"));
             }
         }

@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
 using Crystal;
 using Example;
 using Notifications;
@@ -57,7 +59,7 @@ namespace Tests
         }
 
         [Fact]
-        public void AConsumedShieldIsSpentAndTheNextHeldFromTheRevive()
+        public void AConsumedShieldIsSpentAndTheNextHeldAtOnce()
         {
             using (var play = new Play())
             {
@@ -69,7 +71,7 @@ namespace Tests
                 shield.Consume(true);
                 Engine.Step();
                 Assert.Equal(1, Shields.Total);
-                Assert.False(shield.ShieldActive);
+                Assert.True(shield.ShieldActive);
                 EventManager.FireRevive();
                 Assert.True(shield.ShieldActive);
                 shield.Consume(true);
@@ -85,14 +87,18 @@ namespace Tests
         {
             using (var play = new Play())
             {
-                play.ToMain();
-                while (QuestTracker.TextKey != "QJump")
+                void Complete()
                 {
-                    QuestTracker.Clear();
-                    QuestTracker.Refresh();
+                    while (QuestTracker.TextKey != "QJump")
+                    {
+                        QuestTracker.Clear();
+                        QuestTracker.Refresh();
+                    }
+                    for (int i = 0; i < 10; i++) EventManager.FireJump();
+                    Assert.True(QuestTracker.IsComplete());
                 }
-                for (int i = 0; i < 10; i++) EventManager.FireJump();
-                Assert.True(QuestTracker.IsComplete());
+                play.ToMain();
+                Complete();
                 LocalNotifications.Pending.Clear();
 
                 EventManager.FireGameOver();
@@ -104,6 +110,25 @@ namespace Tests
                 Assert.False(Quest.IsAvailable());
                 bool window = Util.IsInRange(DateTime.Now.TimeOfDay, new TimeSpan(5, 0, 0), new TimeSpan(18, 0, 0));
                 Assert.Equal(window ? 1 : 0, LocalNotifications.Pending.Count);
+
+                // After a restart (the quest's statics unset) with the server's time, a quest completed
+                // in the cooldown shows the countdown from the saved activation.
+                Engine.Reset();
+                typeof(Quest).GetField("LastActivation", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, default(DateTime));
+                Assert.True(TimeServer.Server.Start());
+                Settings.TimeServerAddr = TimeServer.Server.Address;
+                try
+                {
+                    using (var again = new Play(dataDir: play.DataDir))
+                    {
+                        again.ToMain();
+                        Assert.True(SpinWait.SpinUntil(Settings.IsServerTime, 10000));
+                        Complete();
+                        EventManager.FireGameOver();
+                        Assert.Contains("Next quest in ", again.Do("wait 1.5").Screen());
+                    }
+                }
+                finally { Settings.TimeServerAddr = null; }
             }
         }
 

@@ -106,6 +106,10 @@ namespace Crystal {
         while (IsCapturing) {
           yield return null;
         }
+        if (Textures == null) {
+          IsRendering = false;
+          yield break;
+        }
         string savePath = GetSavePath() + ".gif";
         GifFrame[] frames = new GifFrame[Textures.Length];
         for (int i = 0; i < frames.Length; i++) {

@@ -38,7 +38,12 @@ namespace Crystal {
       }
       using (Aes aes = Aes.Create()) {
         using (ICryptoTransform decryptor = aes.CreateDecryptor(Key, IV)) {
-          return Crypt(data, decryptor);
+          try {
+            return Crypt(data, decryptor);
+          }
+          catch (CryptographicException) {
+            return null;
+          }
         }
       }
     }
@@ -86,7 +91,7 @@ namespace Crystal {
       BitArray result = new BitArray(defaultBits);
       byte[] encBytes = Util.StringToBytes(strBase64);
       byte[] bytes = Decrypt(encBytes);
-      if (bytes != null && bytes.Length < int.MaxValue) {
+      if (bytes != null && bytes.Length > 0) {
         result = new BitArray(bytes);
       }
       if (LogWrap.DbgCrystal) {

@@ -36,7 +36,7 @@ namespace Crystal {
 
           float avg = totAccum == 0 ? 0 : totFrames / totAccum;
           TxtAvg.text = string.Format("Avg: " + FpsFormat, avg);
-          TxtAvg.color = GetColor(fps);
+          TxtAvg.color = GetColor(avg);
 
           SendToTop();
         }

@@ -102,7 +102,7 @@ namespace Crystal {
 
     public static void LogWarningFormat (LogCat c, string s, UnityEngine.Object o) {
 			if (CategoryEnabled (c)) {
-				Debug.LogWarningFormat (s, o);
+				Debug.LogWarningFormat (o, s);
 			}
     }
 

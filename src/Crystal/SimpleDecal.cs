@@ -42,8 +42,8 @@ namespace Crystal {
         // The decal is lifted 0.001 along the surface normal so it does not depth-fight the
         // surface. Its up axis is aligned with the normal.
         Decal = Instantiate (PfbDecal, hit.point + hit.normal * Offset, Quaternion.FromToRotation (Vector3.up, hit.normal));
-				// RotOffset is an angle in degrees.
-				Decal.transform.Rotate (Decal.transform.up, RotOffset);
+				// RotOffset is an angle in degrees about the decal's own up axis, the surface normal.
+				Decal.transform.Rotate (Vector3.up, RotOffset);
       } else {
 				LogWrap.LogFormat (LogCat.Crystal, "Decal raycast did not hit anything from source object {0} at pos {1}, rot {2}", name, transform.position, transform.rotation.eulerAngles);
 			}

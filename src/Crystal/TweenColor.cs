@@ -40,7 +40,7 @@ namespace Crystal
 		{
 			if (Enabled && Valid) 
 			{
-				foreach (Graphic gfx in Gfx) { gfx.color = Colors[0]; }
+				foreach (Graphic gfx in Gfx) { if(gfx != null) { gfx.color = Colors[0]; } }
 			}
 		}
 
@@ -77,7 +77,7 @@ namespace Crystal
 
 				// Ends on the last colour, not on a wrap back to the first.
 				Color32 endCol = Colors[Colors.Length-1];
-				foreach (Graphic gfx in Gfx) { gfx.color = endCol; }
+				foreach (Graphic gfx in Gfx) { if(gfx != null) { gfx.color = endCol; } }
 				AudioWrap.Play(AudCat.Sfx, AudEnd, OnEnd);
 				if(LogWrap.DbgTween) { LogTween(RectTfm, elapsed, currId.ToString(), nextId.ToString(), endCol.ToString()); }
 			}
