@@ -58,7 +58,7 @@ public class BigBallTrigger : Trigger
     void Bounce(Collision c)
     {
         if (!IsConsumed && c.gameObject.CompareTag("Player") &&
-            c.gameObject.layer == 10 && Time.time > LastCollision + MutexTime)
+            c.gameObject.layer == (int)LayerIds.Player && Time.time > LastCollision + MutexTime)
         {
             IncrementTrigger();
             LastCollision = Time.time;

@@ -44,7 +44,7 @@ public class Celebration : MonoBehaviour {
 
         // Pickups
         // If high diff, % chance for a mega coin.
-        var rsc = (PickupRsc)(Difficulty.Curr >= Diff.Hard && Random.Range(0f, 1f) < 0.05f ? 150 : 100);
+        var rsc = Difficulty.Curr >= Diff.Hard && Random.Range(0f, 1f) < 0.05f ? PickupRsc.MegaCoin : PickupRsc.Coin;
 
         // The collider has zero height, with width 2.5 on x only.
         var objPickup = SpawnTrigger ("SPCoins", endpoint.position + new Vector3 (-3.5f, 0.5f, 0), default, new Vector3(2.5f, 0, 0));

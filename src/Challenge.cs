@@ -8,10 +8,9 @@ using UnityEngine;
 public static partial class Challenge
 {
     /// <summary>
-    /// Starts at -1, the same value as ChunkInit, so it begins in the initial state until something
-    /// assigns a real chunk.
+    /// Starts at ChunkInit, so it begins in the initial state until something assigns a real chunk.
     /// </summary>
-    private static int ChunkId = -1;
+    private static int ChunkId = ChunkInit;
 
     /// <summary>
     ///     current level

@@ -13,7 +13,7 @@ public class ChallengeMenu : MonoBehaviour
     /// keeps the badge and level 21 hides it.
     /// </summary>
     public void Set(Chal type, int logicalLevelId) {
-        if(logicalLevelId % 10 != 0) {
+        if(logicalLevelId % Challenge.Milestone != 0) {
             ImgHard.enabled = false;
         }
         TxtLevel.SetVars(logicalLevelId);

@@ -95,7 +95,7 @@ public class GameOverMenu : MonoBehaviour
     /// </summary>
     IEnumerator Lockout(Button b) {
         b.interactable = false;
-        yield return new WaitForSeconds(0.333f);
+        yield return new WaitForSeconds(SignInOut.LockTimeShort);
         b.interactable = true;
     }
 }

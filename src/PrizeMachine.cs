@@ -69,8 +69,8 @@ public class PrizeMachine : MonoBehaviour {
 
 
 	private void SetBg(bool on) {
-		foreach (GameObject clip in Bgs) {
-			clip.SetActive(on);
+		foreach (GameObject bg in Bgs) {
+			bg.SetActive(on);
 		}
 	}
 	
@@ -102,7 +102,7 @@ public class PrizeMachine : MonoBehaviour {
 		
 		yield return new WaitForSeconds(WaitSpawn);
 		
-		// . Complete
+		// Complete
 		onComplete();
 	}
 	
@@ -110,9 +110,9 @@ public class PrizeMachine : MonoBehaviour {
 	private void SpawnReward() {
 		Cam.ZoomIn();
 		
-		foreach (ParticleSystem clip in Confetti) {
-			clip.Stop();
-			clip.Play();
+		foreach (ParticleSystem confetti in Confetti) {
+			confetti.Stop();
+			confetti.Play();
 		}
 		
 		GameObject go = AssignReward(); 
@@ -159,40 +159,40 @@ public class PrizeMachine : MonoBehaviour {
 	private GameObject AssignReward() {
 		GameObject go;
 		
-		// . Deduct
-		int n = 0;
+		// Deduct
+		int idx;
 		// Coins are deducted here without a balance check, so any affordability check has to
 		// happen before Play is called.
-		Coins.Subtract(500);
+		Coins.Subtract(WinPrize.Cost);
 		
-		// . Assign an unlock to be returned
+		// Assign an unlock to be returned
 		if (!Avatars.IsUnlockOwned(1)) {
-			n = 1;
+			idx = 1;
 		} else {
-			// The upper bound is exclusive, so n runs from 0 to GetTotal() - 1.
-			n = UnityEngine.Random.Range(0, Avatars.GetTotal());
+			// The upper bound is exclusive, so idx runs from 0 to GetTotal() - 1.
+			idx = UnityEngine.Random.Range(0, Avatars.GetTotal());
 		}
-		AvatarDef def = Avatars.GetDefinition(n);
+		AvatarDef def = Avatars.GetDefinition(idx);
 		// An owned avatar, a purchase-locked avatar, or a gift-locked avatar other than index 1
 		// falls back to the shield prize instead of unlocking.
-		if (Avatars.IsUnlockOwned(n) || 
+		if (Avatars.IsUnlockOwned(idx) || 
 			def.Lock == AvatarLock.Purchase || 
-			def.Lock == AvatarLock.Gift && n != 1
+			def.Lock == AvatarLock.Gift && idx != 1
 		) {
 			// Range with int bounds excludes the maximum, so the shower gets 2, 3 or 4 shields.
-			int num = UnityEngine.Random.Range(2, 5);
-			EventManager.FireShieldShower(new ShieldShowerEventArgs(num, 0, true));
+			int shieldCount = UnityEngine.Random.Range(2, 5);
+			EventManager.FireShieldShower(new ShieldShowerEventArgs(shieldCount, 0, true));
 			go = Util.LoadResourceGO(ResourceNames.Get(PickupRsc.Shield) + ThemeRsc.Default);
 		} else {
-			Avatars.SetUnlocks(new int[]{n});
-			Avatars.SetIdx(n);
-			go = Avatars.GetRscModel(n);
+			Avatars.SetUnlocks(new int[]{idx});
+			Avatars.SetIdx(idx);
+			go = Avatars.GetRscModel(idx);
 			Avatars.FireNewSelection();
 						
-			LogWrap.LogFormat(LogCat.Game, "Unlocked avatar {0} with index {1}", def.Name, n);
+			LogWrap.LogFormat(LogCat.Game, "Unlocked avatar {0} with index {1}", def.Name, idx);
 		}
 		
-		// . Analytic
+		// Analytic
 		EventManager.FireReward(new RewardEventArgs(typeof(WinPrize).Name.ToLower()));
 		
 		return go;

@@ -87,9 +87,9 @@ public class TrampolineTrigger : ReviveTrigger
   #region Method
   private void Bounce(Collision collision)
   {
-    // Layer 10 is checked instead of a tag; MutexTime stops one landing from bouncing twice within
+    // The player layer is checked instead of a tag; MutexTime stops one landing from bouncing twice within
     // a quarter second.
-    if (!IsConsumed && collision.gameObject.layer == 10 && Time.time > LastCollision + MutexTime && Impulse > MinImpulse) {
+    if (!IsConsumed && collision.gameObject.layer == (int)LayerIds.Player && Time.time > LastCollision + MutexTime && Impulse > MinImpulse) {
       IncrementTrigger();
 
       LastCollision = Time.time;

@@ -25,8 +25,8 @@ public class Trigger : MonoBehaviour
   #region Init
   protected virtual void Awake()
   {
-    // Every trigger zone is moved to layer 11 on wake, whatever layer the scene gave it.
-    gameObject.layer = 11;
+    // Every trigger zone is moved to the trigger layer on wake, whatever layer the scene gave it.
+    gameObject.layer = (int)LayerIds.Trigger;
   }
   #endregion
 

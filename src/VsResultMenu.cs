@@ -29,13 +29,13 @@ public class VsResultMenu : Photon.PunBehaviour
         WinnerId = winnerId;
         Pot = pot;
 
-        // The local player's ID decides the outcome; -10 is checked next as the draw marker.
+        // The local player's ID decides the outcome; VsResult.DrawId is checked next as the draw marker.
         if (WinnerId == PhotonNetwork.player.ID)
         { // winner
             LocResult.SetKey(VsWin);
             AudioWrap.Play(AudCat.Sfx, AudResult, ClpWin);
         }
-        else if (WinnerId == -10)
+        else if (WinnerId == VsResult.DrawId)
         { // draw
             LocResult.SetKey(VsDraw);
             AudioWrap.Play(AudCat.Sfx, AudResult, ClpLose);
@@ -62,7 +62,7 @@ public class VsResultMenu : Photon.PunBehaviour
             del = 4f;
             EventManager.FireCoinShower(new CoinShowerEventArgs(Pot, bonusReward, false));
         }
-        else if (WinnerId == -10)
+        else if (WinnerId == VsResult.DrawId)
         { // draw
             del = 4f;
             // A draw pays half the pot, rounded down.
