@@ -60,12 +60,12 @@ public static partial class Challenge
         LevelId = Settings.Load(KeyLevel, 0);
         ChallengeId = LevelId + 1;
         ChunkId = ChunkInit;
-        if (cachedHandlerA != null)
+        if (ResetOnPlay != null)
             return;
-        cachedHandlerA = ResetChunk;
-        cachedHandlerB = ResetChunk;
-        EventManager.OnPlay += cachedHandlerA;
-        EventManager.OnRestart += cachedHandlerB;
+        ResetOnPlay = ResetChunk;
+        ResetOnRestart = ResetChunk;
+        EventManager.OnPlay += ResetOnPlay;
+        EventManager.OnRestart += ResetOnRestart;
     }
 
     private static void ResetChunk()

@@ -50,6 +50,6 @@ public static partial class Challenge
     /// Reason string naming the end of a challenge.
     /// </summary>
     private const string KoReason = "ChallengeEnd";
-    private static EventManager.GenericAction cachedHandlerA;
-    private static EventManager.GenericAction cachedHandlerB;
+    private static EventManager.GenericAction ResetOnPlay;
+    private static EventManager.GenericAction ResetOnRestart;
 }

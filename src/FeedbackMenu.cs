@@ -93,15 +93,15 @@ public class FeedbackMenu : BackMenu
         if(!IsCreating) {
             IsCreating = true;
             //Create device report for player, collect screenshot
-            UnityUserReporting.CurrentClient.CreateUserReport((br) => {
-                if(string.IsNullOrEmpty(br.ProjectIdentifier)) {
+            UnityUserReporting.CurrentClient.CreateUserReport((report) => {
+                if(string.IsNullOrEmpty(report.ProjectIdentifier)) {
                     LogWrap.LogError("User report project ID not set - set up cloud services or manually specify a project identifier");
                 }
                 string platform = "Unknown";
                 string version = "0.0";
                 // If the metadata has no Platform or Version entry, the defaults are used, which
                 // gives "Unknown.0.0".
-                foreach(var item in br.DeviceMetadata) {
+                foreach(var item in report.DeviceMetadata) {
                     if(item.Name == "Platform") {
                         platform = item.Value;
                     }
@@ -109,8 +109,8 @@ public class FeedbackMenu : BackMenu
                         version = item.Value;
                     }
                 }
-                br.Dimensions.Add(new UserReportNamedValue("Platform.Version",  string.Format("{0}.{1}", platform, version)));
-                CurrUserReport = br;
+                report.Dimensions.Add(new UserReportNamedValue("Platform.Version",  string.Format("{0}.{1}", platform, version)));
+                CurrUserReport = report;
                 IsCreating = false;
             });
         }
@@ -136,7 +136,7 @@ public class FeedbackMenu : BackMenu
             EventManager.FireFeedback(new FeedbackEventArgs(FeedbackState.Submit));
             // On both success and failure the report is cleared, the wait overlay is dismissed and
             // the menu closes, so the same report is never resent.
-            UnityUserReporting.CurrentClient.SendUserReport(CurrUserReport, (success, br2) => {
+            UnityUserReporting.CurrentClient.SendUserReport(CurrUserReport, (success, sentReport) => {
                 if(!success) {
                     EventManager.FireModalMsg(new ModalMsgEventArgs(false, "Error", "Could not connect to online services"));
                 }

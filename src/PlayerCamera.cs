@@ -82,9 +82,9 @@ public class PlayerCamera : GenericCamera
 		AddOffset = offset;
 	}
 
-	public void SetAddLookAt(Vector3 offset)
+	public void SetAddLookAt(Vector3 lookAt)
 	{
-		AddLookAt = offset;
+		AddLookAt = lookAt;
 	}
 
 	/// <summary>

@@ -10,7 +10,7 @@ public static class Promo
 	{
 		get
 		{
-			return Array.ConvertAll((PromoItem[])Enum.GetValues(typeof(PromoItem)), i => Resources.Load<PromoDef>("Promos/" + i));
+			return Array.ConvertAll((PromoItem[])Enum.GetValues(typeof(PromoItem)), item => Resources.Load<PromoDef>("Promos/" + item));
 		}
 	}
 

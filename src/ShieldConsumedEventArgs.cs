@@ -11,14 +11,12 @@ public class ShieldConsumedEventArgs : EventArgs
 	/// <param name="playerSurvived">Whether the player survived.</param>
 	public ShieldConsumedEventArgs(bool playerSurvived)
 	{
-		// The property name PlayerSurivved is spelled as declared, so callers must use that
-		// spelling.
-		PlayerSurivved = playerSurvived;
+		PlayerSurvived = playerSurvived;
 	}
 
 	/// <summary>
 	/// Gets or sets a value indicating whether player survived the shield consumption.
 	/// </summary>
-	/// <value><c>true</c> if player surivved; otherwise, <c>false</c>.</value>
-	public bool PlayerSurivved { get; private set; }
+	/// <value><c>true</c> if player survived; otherwise, <c>false</c>.</value>
+	public bool PlayerSurvived { get; private set; }
 }

@@ -11,12 +11,9 @@ public class TestAllPermissions : MonoBehaviour
     {
         foreach(PermissionPlease.AndroidPermission permission in System.Enum.GetValues(typeof(PermissionPlease.AndroidPermission)))
         {
-            // The lambda captures this per-iteration local, so each button requests its own
-            // permission.
-            var AndroidPermission = permission;
             var button = Instantiate<Button>(baseButton, content);
             button.GetComponentInChildren<Text>().text = permission.ToString();
-            button.onClick.AddListener(() => PermissionPlease.GrantPermission(AndroidPermission, null, true));
+            button.onClick.AddListener(() => PermissionPlease.GrantPermission(permission, null, true));
             // The clone copies the template's active state, so a hidden template still gives
             // visible buttons.
             button.gameObject.SetActive(true);

@@ -52,23 +52,23 @@ public class VsResultMenu : Photon.PunBehaviour
     /// </summary>
     public void DisplayReward()
     {
-        float del = 1f;
+        float delay = 1f;
         // Bonus is one sixteenth of pots of 500 or more and one eighth below: pot 800 gives 50,
         // pot 400 gives 50. Integer division drops remainders.
         int bonusReward = (Pot >= 500) ? Pot / 16 : Pot / 8;
         if (WinnerId == PhotonNetwork.player.ID)
         { // winner
             // Winners and draws wait 4 seconds for the coin shower; losers wait 1 second.
-            del = 4f;
+            delay = 4f;
             EventManager.FireCoinShower(new CoinShowerEventArgs(Pot, bonusReward, false));
         }
         else if (WinnerId == VsResult.DrawId)
         { // draw
-            del = 4f;
+            delay = 4f;
             // A draw pays half the pot, rounded down.
             EventManager.FireCoinShower(new CoinShowerEventArgs(Pot/2, bonusReward, false));
         }
-        StartCoroutine(FireGameOver(del));
+        StartCoroutine(FireGameOver(delay));
     }
 
     System.Collections.IEnumerator FireGameOver(float delay) 

@@ -157,7 +157,7 @@ namespace Crystal {
       LogWrap.LogFormat(LogCat.Crystal, "Saved anim to {0}, encode time {1}s", FilePath, (DateTime.UtcNow.Ticks - t0) / 10000000.0f);
       IsRendering = false;
     }
-    private IEnumerator SaveToPngsThr(string savePath) {
+    private IEnumerator SaveToPngsCor(string savePath) {
       Progress = 0;
       long t0 = DateTime.UtcNow.Ticks;
 

@@ -89,9 +89,9 @@ public class PropCurve : MonoBehaviour
 	
 	private float GetNormalisedTime(float time, float length)
 	{
-		// An exact LoopTime maps to 1 rather than wrapping to 0, so the curve reaches its end
+		// An exact length maps to 1 rather than wrapping to 0, so the curve reaches its end
 		// value.
-		return time == LoopTime ? 1f : (time % LoopTime) / LoopTime;
+		return time == length ? 1f : (time % length) / length;
 	}
 	
 	private bool ContinueLooping(float elapsed, int loops)

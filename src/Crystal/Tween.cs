@@ -110,7 +110,7 @@ namespace Crystal
 		{
 			// Exact end time maps to 1 rather than wrapping to 0; e.g. time 3 with length 2 gives
 			// 0.5.
-			return time == Length ? 1 : (time % length) / length;
+			return time == length ? 1 : (time % length) / length;
 		}
 
 

@@ -161,13 +161,13 @@ namespace Crystal
         /// <returns>True/False</returns>
         private bool IsFileHidden(string path)
         {
-            bool value = false;
+            bool hidden = false;
 
             try
             {
                 // A missing file counts as not hidden, so the first write skips the unhide step.
                 if (File.Exists(path))
-                    value = (File.GetAttributes(path) & FileAttributes.Hidden) == FileAttributes.Hidden;
+                    hidden = (File.GetAttributes(path) & FileAttributes.Hidden) == FileAttributes.Hidden;
             }
             catch (Exception ex)
             {
@@ -176,7 +176,7 @@ namespace Crystal
                 Debug.Log(ex.ToString());
             }
 
-            return value;
+            return hidden;
         }
 
         /// <summary>
