@@ -16,7 +16,6 @@ public class Celebration : MonoBehaviour {
         trgFireworks.SetTrigger (PlayerAction.CheerFireworks, false);
 
         // Fire effects
-        var objs = new GameObject[6];
         // Indexed in step with offsets, so both arrays must keep six entries. Flames nearer the
         // endpoint (x -1) last three times longer.
         var durationFactors = new float[] { 1f, 1f, 1.5f, 1.5f, 3f, 3f};
@@ -29,7 +28,7 @@ public class Celebration : MonoBehaviour {
             new Vector3(-1.0f, 0.65f, -1.35f),
         };
 
-        for (var i = 0; i < objs.Length; ++i) {
+        for (var i = 0; i < offsets.Length; ++i) {
             var obj = Instantiate (Vfx.PfbFireCalm, endpoint.position + offsets[i], transform.rotation);
             obj.transform.SetParent (transform);
 

@@ -50,7 +50,7 @@ public class GenericCamera : MonoBehaviour
 	protected void BloomOn()
 	{
 		if (Bloom != null)
-			Bloom.enabled = true == Settings.GetHighDetail();
+			Bloom.enabled = Settings.GetHighDetail();
 	}
 
 	protected void BloomOff()

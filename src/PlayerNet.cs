@@ -117,9 +117,7 @@ public class PlayerNet : Photon.MonoBehaviour
         {
             // Ground check is skipped while a root-motion animation plays, so the puppet reads as
             // airborne.
-            bool grounded = !MovRemote.IsRootMotion
-                ? PlayerMovement.GetGrounded(transform.position)
-                : false;
+            bool grounded = !MovRemote.IsRootMotion && PlayerMovement.GetGrounded(transform.position);
             AnmRemote.SetBool(HashGrounded, grounded);
         }
     }

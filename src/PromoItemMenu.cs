@@ -35,7 +35,7 @@ public class PromoItemMenu : MonoBehaviour
 		ImgIcon.sprite = Def.Icon;
 		LocAction.SetKey(Def.LocKey);
 		var reward = Def.GetReward();
-		PnlReward.gameObject.SetActive(reward > 0);
+		PnlReward.SetActive(reward > 0);
 		ImgLink.gameObject.SetActive(reward <= 0);
 		if (reward > 0) TxtReward.text = reward.ToString();
 		if (Def.ComingSoon) BtnAction.interactable = false;

@@ -37,7 +37,7 @@ public class PromoMenu : BackMenu
 			if (Promo.Defs[i].Id == item)
 				return Promo.Defs[i];
 		}
-		Crystal.LogWrap.LogError("Unhandled promo item in promo menu: " + item);
+		LogWrap.LogError("Unhandled promo item in promo menu: " + item);
 		return Promo.Defs[0];
 	}
 }

@@ -81,7 +81,7 @@ public class Quest : IncentiveTimed {
 	protected override void Activate() {
 		// Activation time is startup time plus real seconds since launch, so it does not depend on
 		// the device clock after startup.
-		LastActivation = Settings.StartupTime.AddSeconds((double) Time.realtimeSinceStartup);
+		LastActivation = Settings.StartupTime.AddSeconds(Time.realtimeSinceStartup);
 		SetLastActivation(KeyLastActivation, LastActivation);
 		
 		EventManager.FireCoinShower(new CoinShowerEventArgs(QuestTracker.RewardAmt, 0, true));

@@ -23,7 +23,7 @@ public class QuestMenu : MonoBehaviour
 	{
 		if (QuestTracker.IsActive()) {
 			TxtQuest.SetKey(QuestTracker.TextKey);
-			TxtQuest.SetVars(new object[] { QuestTracker.Status });
+			TxtQuest.SetVars(QuestTracker.Status);
 		}
 	}
 		

@@ -224,16 +224,14 @@ public class Score : MonoBehaviour
 
 	private void Draw3d(int score)
 	{
-		GameObject go = Instantiate<Score3d>(PfbScore3d).gameObject;
-		Score3d s = go.GetComponent<Score3d>();
+		Score3d s = Instantiate(PfbScore3d);
 		s.Set(score);
 		ScoreMarkers.Add(s);
 	}
 
 	private void Draw3d(string friend, int score)
 	{
-		GameObject go = Instantiate<Score3d>(PfbScore3d).gameObject;
-		Score3d s = go.GetComponent<Score3d>();
+		Score3d s = Instantiate(PfbScore3d);
 		s.Set(friend, score);
 		ScoreMarkers.Add(s);
 	}

@@ -95,7 +95,7 @@ public class Scream : MonoBehaviour
 		// during Scream gameplay.
 		if (Settings.Mode == GameMode.Scream && MainCanvas.IsGameplay)
 		{
-			if (pause == true)
+			if (pause)
 			{
 				Stop();
 			}

@@ -71,8 +71,7 @@ public class SelectableFx : MonoBehaviour, IPointerDownHandler, IPointerUpHandle
 		}
 		else
 		{
-			// Vector3.zero converts to Vector2 implicitly.
-			TfmIcon.anchoredPosition = Vector3.zero;
+			TfmIcon.anchoredPosition = Vector2.zero;
 		}
 	}
 

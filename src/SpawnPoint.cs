@@ -174,7 +174,7 @@ public class SpawnPoint : MonoBehaviour
 			yield return new WaitForSeconds(RespawnTime);
 
 			// Activate (reactivate) components that are not active yet
-			if (PlrKnockedOut == false)
+			if (!PlrKnockedOut)
 			{
 				// Objects go back to the same positions every cycle; the random offsets are
 				// applied only once, in Activate.

@@ -141,9 +141,8 @@ namespace Crystal {
       encoder.SetDelay(Mathf.RoundToInt(FirstInterval * 1000));
       encoder.Start(savePath);
 
-      int i;
       LogWrap.LogFormat(LogCat.Crystal, "Beginning anim render at {0} with quality {1}", DateTime.Now, Quality);
-      for (i = 0; !stopThread && Textures != null && i < Textures.Length; i++) {
+      for (int i = 0; !stopThread && Textures != null && i < Textures.Length; i++) {
         if (i == 1) {
           encoder.SetDelay(Mathf.RoundToInt(Interval * 1000));
         }
@@ -161,9 +160,8 @@ namespace Crystal {
       Progress = 0;
       long t0 = DateTime.UtcNow.Ticks;
 
-      int i;
       LogWrap.LogFormat(LogCat.Crystal, "Beginning anim render at {0} with quality {1}", DateTime.Now, Quality);
-      for (i = 0; !stopThread && Textures != null && i < Textures.Length; i++) {
+      for (int i = 0; !stopThread && Textures != null && i < Textures.Length; i++) {
         SaveToPng(Textures[i], i);
         Progress = (float)i / Textures.Length;
         yield return null;

@@ -84,7 +84,7 @@ namespace Crystal {
     }
     public static string EncryptString(string input) {
       input = input ?? string.Empty;
-      return EncryptToString(System.Text.Encoding.UTF8.GetBytes(input), input.ToString(), input.GetType());
+      return EncryptToString(System.Text.Encoding.UTF8.GetBytes(input), input, input.GetType());
     }
 
     public static BitArray DecryptBitArray(string strBase64, int defaultBits) {

@@ -41,7 +41,7 @@ public class LocDemo : MonoBehaviour
 	
 	private void ToggleLanguage()
 	{
-		Language[] arrLangs = (Language[])Language.GetValues(typeof(Language));
+		Language[] arrLangs = (Language[])System.Enum.GetValues(typeof(Language));
 		// IndexOf gives -1 when the current language is not in the enum; that case logs and leaves
 		// the language unchanged.
 		int i = System.Array.IndexOf(arrLangs, Loc.GetLanguage());

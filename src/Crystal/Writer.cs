@@ -100,8 +100,6 @@ namespace Crystal
             // means nothing was written.
             string path = string.Empty;
 
-            string objSerialized = string.Empty;
-
             try
             {
                 // Serializing the object
@@ -113,7 +111,7 @@ namespace Crystal
                     // The bytes are stored as Base64 so they can go through the text writer;
                     // WriteLine adds a newline after them, and a reader has to trim it before
                     // decoding.
-                    objSerialized = Convert.ToBase64String(stream.ToArray());
+                    string objSerialized = Convert.ToBase64String(stream.ToArray());
 
                     path = WriteFile(filename, objSerialized);
                 }

@@ -13,8 +13,7 @@ namespace ObstaclesVs
         public void SetRootMotion(int enable)
         {
             // Any non-zero value counts as enabled, matching the int sent over RPC.
-            bool rootMotion = enable == 0 ? false : true;
-            IsRootMotion = rootMotion;
+            IsRootMotion = enable != 0;
         }
     }
 }
