@@ -15,7 +15,7 @@ using Img = SixLabors.ImageSharp.Image;
 
 namespace Tests
 {
-    /// <summary>The framework's jobs in scene Demo, then the rules they rest on.</summary>
+    /// <summary>The framework's demo components in scene Demo, then the rules they rest on.</summary>
     public sealed class FrameworkTests : IDisposable
     {
         public void Dispose()
@@ -37,7 +37,7 @@ namespace Tests
 
         static GameObject Obj(string name) { return Engine.Objects.FirstOrDefault(g => g.name == name); }
 
-        #region Jobs
+        #region Demo components
         [Fact]
         public void TweensOpenLoopAndCloseThePopupWithTheirSoundsAndOutEvent()
         {
